@@ -1,0 +1,10 @@
+  using UnityEngine;
+
+namespace Soda
+{
+	public class ProjectTags
+	{
+		public const string Pot = "Respawn";
+	}
+
+}

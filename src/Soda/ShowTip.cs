@@ -1,0 +1,67 @@
+using UnityEngine;
+
+namespace Soda {
+    public class ShowTip : MonoBehaviour {
+
+        public bool isGuide = false;
+
+        public bool isHasGuideLeftSlider;
+
+        public bool isHasGuideRightSlider;
+
+        /// <summary>
+        /// The wait time.
+        /// </summary>
+        public float waitTime = 5;
+
+        public void Start () {
+            GNotify.GAME.Watch ("贴标签引导", this.ExitGuide);
+
+    }
+
+    public void OnDisable () {
+            GNotify.GAME.Unwatch ("贴标签引导", this.ExitGuide);
+        }
+
+        public void BeginGuide () {
+            waitTime = 5;
+            isGuide = true;
+        }
+
+        public void ExitGuide (Notifier.Args data) {
+            string str = null;
+            if (data != null) {
+                str = data.sender as string;
+            }
+            if (str == "左滑") {
+                isHasGuideLeftSlider=true;
+                Singleton<GuideControl>.Instance.SliderLeftGuide.SetActive (true);
+            } else if (str == "右滑") {
+                isHasGuideRightSlider = true;
+                Singleton<GuideControl>.Instance.SliderRightGuide.SetActive (true);
+            }
+            waitTime = 6;
+        }
+
+        void Update () {
+            if (isHasGuideLeftSlider==false) {
+                waitTime -= Time.deltaTime;
+                if (waitTime <= 0) {
+                    Singleton<GuideControl>.Instance.SqueezeGuide.SetActive(true);
+                    waitTime = 5;
+                }
+            } 
+            else if(isHasGuideRightSlider == false ){
+                waitTime -= Time.deltaTime;
+               if (waitTime <= 0) {
+                    Singleton<GuideControl>.Instance.SqueezeGuide.SetActive(true);
+                    waitTime = 5;
+                }
+            }
+            else if(isHasGuideLeftSlider == true && isHasGuideRightSlider == true){
+                enabled = false;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,94 @@
+using DG.Tweening;
+using System;
+using UnityEngine;
+
+namespace Soda
+{
+    /// <summary>
+    /// The coin pile objects; a touch is passed on with isClick true, and an auto-collect with
+    /// false.
+    /// </summary>
+    public class SodaFactorySellCoins : MonoBehaviour
+    {
+        public GameObject[] Coins;
+        public SodaFactorySellCoinGroup[] CoinGroups;
+
+        private Action<GameObject, bool> _clickCoinCallback;
+        private bool _canClick;
+
+        void Start()
+        {
+            for (int i = 0; i < Coins.Length; i++)
+            {
+                EventTriggerListener.Get(Coins[i]).onDown = CoinOnClick;
+            }
+        }
+
+        void Update()
+        {
+        }
+
+        public void SetCanClickCoin(bool canClick)
+        {
+            _canClick = canClick;
+        }
+
+        /// <summary>
+        /// Shows the first CoinNumber coins in array order; if CoinNumber is larger than the array,
+        /// all coins are shown.
+        /// </summary>
+        public void Init(int CoinNumber, Action<GameObject, bool> callback)
+        {
+            _clickCoinCallback = callback;
+            for (int i = 0; i < Coins.Length; i++)
+            {
+                if (i < CoinNumber)
+                {
+                    Coins[i].SetActive(true);
+                }
+                else
+                {
+                    Coins[i].SetActive(false);
+                }
+            }
+        }
+
+        public void CoinOnClick(GameObject target)
+        {
+            if (_canClick)
+            {
+                // The layer is changed before the target is swapped for the stack's top coin, so
+                // it is the touched object that moves to layer 0.
+                Utility.ChangeLayer(target, 0);
+                for (int i = 0; i < CoinGroups.Length; i++)
+                {
+                    if (CoinGroups[i].IsContentCoin(target))
+                    {
+                        // A touch on any coin in a stack takes the top available coin instead;
+                        // this can give null when the stack is empty, and that null goes on to the
+                        // callback.
+                        target = CoinGroups[i].GetTopCoin();
+                    }
+                }
+                if (_clickCoinCallback != null)
+                    _clickCoinCallback(target, true);
+                
+            }
+        }
+
+        public void TakeAllCoin()
+        {
+            // Every coin still active is sent, including ones already in flight whose jump has not
+            // yet hidden them.
+            for (int i = 0; i < Coins.Length; i++)
+            {
+                if (Coins[i].activeSelf)
+                {
+                    Utility.ChangeLayer(Coins[i], 0);
+                    if (_clickCoinCallback != null)
+                        _clickCoinCallback(Coins[i], false);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+namespace Soda {
+    public class SqueezeGuide : MonoBehaviour {
+
+        public bool isGuide = false;
+
+        public float waitTime = 5;
+
+        public void Start () {
+            GNotify.GAME.Watch ("榨汁阶段引导", this.ExitGuide);
+        }
+
+        public void OnDestroy () {
+            GNotify.GAME.Unwatch ("榨汁阶段引导", this.ExitGuide);
+        }
+
+        public void BeginGuide () {
+            waitTime = 5;
+            isGuide = true;
+        }
+
+        public void ExitGuide (Notifier.Args data) {
+            if (ShowFirstEnterGuide ()) {
+                return;
+            }
+            string str = null;
+            if (data != null) {
+                str = data.sender as string;
+            }
+            if (str == "引导成功") {
+                isGuide = false;
+            } else if (str == "引导失败") {
+                isGuide = true;
+            } else if (str == "榨汁") {
+                Singleton<GuideControl>.Instance.SqueezeGuide.SetActive (false);
+            } else {
+                isGuide = false;
+            }
+            waitTime = 5.2f;
+            if (Singleton<SodaSqueezeJuiceStage>.Instance.FruitType.Count >= 2) {
+                isGuide = false;
+            }
+            Singleton<GuideControl>.Instance.SqueezeGuide.SetActive (false);
+        }
+
+        void Update () {
+            if (isGuide == true) {
+                waitTime -= Time.deltaTime;
+                if (waitTime <= 0) {
+                    Singleton<GuideControl>.Instance.SqueezeGuide.SetActive (true);
+                    isGuide = false;
+                    waitTime = 5;
+                }
+            }
+        }
+        public bool ShowFirstEnterGuide () {
+            if (PlayerStorageData.GetHasGuide ("榨汁") == false) {
+                PlayerStorageData.SetGuideKey ("榨汁");
+                Singleton<GuideControl>.Instance.SqueezeGuide.SetActive (true);
+                return true;
+            }
+            return false;
+        }
+    }
+
+}

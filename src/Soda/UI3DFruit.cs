@@ -1,0 +1,57 @@
+using UnityEngine;
+using Custom;
+using DG.Tweening;
+
+namespace Soda
+{
+    /// <summary>
+    /// Fruit-stage mediator; it matches incoming notices against the selected item's fruit type.
+    /// </summary>
+    public class UI3DFruit : Base3DUIMediator
+    {
+        protected override void Start()
+        {
+            base.Start();
+            this.NameList.Add("金币");
+            this.NameList.Add("返回按钮");
+            this.NameList.Add("打钩按钮");
+        }
+
+        protected override void Update()
+        {
+            base.Update();
+        }
+
+        /// <summary>
+        /// Only a notice naming this fruit reacts; others leave the state alone.
+        /// </summary>
+        protected override void SetHideState(Notifier.Args value)
+        {
+            string text = value.sender as string;
+            if (text == this.SelectedItem.fruitType.ToString())
+            {
+                this.IsBeginDetetct = true;
+                this.SelectedItem.ShowIcon(false);
+            }
+        }
+
+        /// <summary>
+        /// A match enables detection; any other name disables it, hides the object and brings back
+        /// the selection icon.
+        /// </summary>
+        public override void SetState(Notifier.Args value)
+        {
+            string text = value.sender as string;
+            if (text == this.SelectedItem.fruitType.ToString())
+            {
+                this.IsBeginDetetct = true;
+            }
+            else
+            {
+                this.IsBeginDetetct = false;
+                base.Object.SetActive(false);
+                this.SelectedItem.ShowIcon(true);
+            }
+        }
+    }
+}
