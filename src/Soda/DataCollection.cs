@@ -114,7 +114,7 @@ namespace Soda
             // sent whether or not the build is a debug build.
             if (LazyEasyAccess<BasicEntry>.Ins.IsDebugBuild())
             {
-                WindowDebug.Instance.WinDebug(eventId.ToString() + " " + GetAgeData() + " " + label);
+                ScreenDebug.Log(eventId.ToString() + " " + GetAgeData() + " " + label);
                 Debug.Log(eventId + " " + GetAgeData() + " " + label);
             }
         }
@@ -124,7 +124,7 @@ namespace Soda
             Analytics.Event(eventId.GetEnumDescription(), GetAgeData());
             if (LazyEasyAccess<BasicEntry>.Ins.IsDebugBuild())
             {
-                WindowDebug.Instance.WinDebug(eventId + " " + GetAgeData());
+                ScreenDebug.Log(eventId + " " + GetAgeData());
                 Debug.Log(eventId + " " + GetAgeData());
             }
         }
@@ -138,7 +138,7 @@ namespace Soda
             Analytics.StartLevel(eventId.GetEnumDescription());
             if (LazyEasyAccess<BasicEntry>.Ins.IsDebugBuild())
             {
-                WindowDebug.Instance.WinDebug("关卡开始：" + eventId.ToString());
+                ScreenDebug.Log("关卡开始：" + eventId.ToString());
                 Debug.Log("关卡开始：" + eventId.ToString());
             }
         }
@@ -152,7 +152,7 @@ namespace Soda
             Analytics.FailLevel(eventId.GetEnumDescription());
             if (LazyEasyAccess<BasicEntry>.Ins.IsDebugBuild())
             {
-                WindowDebug.Instance.WinDebug("关卡失败：" + eventId.ToString());
+                ScreenDebug.Log("关卡失败：" + eventId.ToString());
                 Debug.Log("关卡失败：" + eventId.ToString());
             }
         }
@@ -166,7 +166,7 @@ namespace Soda
             Analytics.FinishLevel(eventId.GetEnumDescription());
             if (LazyEasyAccess<BasicEntry>.Ins.IsDebugBuild())
             {
-                WindowDebug.Instance.WinDebug("关卡结束：" + eventId.ToString());
+                ScreenDebug.Log("关卡结束：" + eventId.ToString());
                 Debug.Log("关卡结束：" + eventId.ToString());
             }
         }
@@ -180,7 +180,7 @@ namespace Soda
             Analytics.PageBegin(eventId.GetEnumDescription());
             if (LazyEasyAccess<BasicEntry>.Ins.IsDebugBuild())
             {
-                WindowDebug.Instance.WinDebug("场景进入：" + eventId.ToString());
+                ScreenDebug.Log("场景进入：" + eventId.ToString());
                 Debug.Log("场景进入：" + eventId.ToString());
             }
         }
@@ -191,7 +191,7 @@ namespace Soda
             Analytics.PageEnd(eventId.GetEnumDescription());
             if (LazyEasyAccess<BasicEntry>.Ins.IsDebugBuild())
             {
-                WindowDebug.Instance.WinDebug("场景结束：" + eventId.ToString());
+                ScreenDebug.Log("场景结束：" + eventId.ToString());
                 Debug.Log("场景结束：" + eventId.ToString());
             }
         }

@@ -53,7 +53,7 @@ public class PlayerStorageData
     {
         if (createdSoda == null)
         {
-            createdSoda = StorageDataCommon.GetObject("CreatedSoda", new List<SodaConfigData>()) as List<SodaConfigData>;
+            createdSoda = SodaDataTool.GetObject("CreatedSoda", new List<SodaConfigData>()) as List<SodaConfigData>;
         }
         return createdSoda;
     }
@@ -62,7 +62,7 @@ public class PlayerStorageData
     {
         if (createdSoda == null)
         {
-            createdSoda = StorageDataCommon.GetObject("CreatedSoda", new List<SodaConfigData>()) as List<SodaConfigData>;
+            createdSoda = SodaDataTool.GetObject("CreatedSoda", new List<SodaConfigData>()) as List<SodaConfigData>;
         }
         createdSoda.Add(soda);
         // Only the six most recent drinks are kept. Adding a seventh drops the oldest one at index
@@ -72,7 +72,7 @@ public class PlayerStorageData
             createdSoda.RemoveAt(0);
         }
         // The whole list is rewritten on every add.
-        StorageDataCommon.SetObject("CreatedSoda", createdSoda);
+        SodaDataTool.SetObject("CreatedSoda", createdSoda);
     }
 
     public static void RemoveCreatedSoda(SodaConfigData soda)
@@ -86,7 +86,7 @@ public class PlayerStorageData
         {
             createdSoda.Remove(soda);
         }
-        StorageDataCommon.SetObject("CreatedSoda", createdSoda);
+        SodaDataTool.SetObject("CreatedSoda", createdSoda);
     }
     public static bool HasShowDoctorialHat
     {

@@ -148,6 +148,7 @@ namespace Soda {
 
                 JuiceEffectColor = ColorMixResult.MixColor (FruitType);
             }
+            Singleton<SodaMainManager>.Instance.ColorList[CompleteTime] = JuiceEffectColor;
 
             ExitJuiceEffect.SetActive (false);
             ExitJuiceEffect.SetActive (true);
