@@ -10,8 +10,9 @@ namespace Host
     /// </summary>
     public static class FactoryScene
     {
-        public static void Build()
+        public static SodaFactoryGameManager Build(Transform root)
         {
+            return null;
         }
     }
 }

@@ -11,13 +11,19 @@ namespace Host
     /// </summary>
     public static class MainScene
     {
+        /// <summary>Builds every part under one inactive root, then wakes them together as a scene load does.</summary>
         public static void Build()
         {
-            EventSystem();
-            Add<SoundPlayManager>("SoundPlayManager");
-            BuildLoading();
-            BuildCoinBar();
-            FactoryScene.Build();
+            GameObject root = new GameObject("汽水主场景");
+            root.SetActive(false);
+            EventSystem().transform.SetParent(root.transform, false);
+            Add<SoundPlayManager>("SoundPlayManager", root.transform);
+            BuildLoading().transform.SetParent(root.transform, false);
+            BuildCoinBar().transform.SetParent(root.transform, false);
+            SodaFactoryGameManager game = FactoryScene.Build(root.transform);
+            JuiceLineScene.Build(root.transform);
+            CheckoutScene.Build(root.transform, game);
+            root.SetActive(true);
         }
 
         /// <summary>The loading screen: side images and the bottle whose level follows its x position.</summary>

@@ -21,7 +21,10 @@ namespace Soda
         private Vector3 _restLocalPosition;
         private float _offset;
 
-        private void Awake()
+        /// <summary>
+        /// The rest height is taken on the first frame, after the scene has placed the surface.
+        /// </summary>
+        private void Start()
         {
             _restLocalPosition = transform.localPosition;
         }
