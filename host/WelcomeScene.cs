@@ -10,10 +10,13 @@ namespace Host
     /// </summary>
     public static class WelcomeScene
     {
+        /// <summary>The welcome scene's music key (its clip is an asset that is not here).</summary>
+        public const string BackgroundMusic = "am://Bgm/welcome";
+
         public static WelcomeSceneManager Build()
         {
             EventSystem();
-            Add<SoundPlayManager>("SoundPlayManager");
+            Add<SoundPlayManager>("SoundPlayManager").backgroundAudioKey = BackgroundMusic;
             Camera main = Camera("Main Camera", new Vector3(0f, 1f, -10f), Vector3.zero, true);
 
             WelcomeSceneManager manager = Add<WelcomeSceneManager>("WelcomeSceneManager");
