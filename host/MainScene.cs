@@ -18,8 +18,8 @@ namespace Host
             root.SetActive(false);
             EventSystem().transform.SetParent(root.transform, false);
             Add<SoundPlayManager>("SoundPlayManager", root.transform);
-            BuildLoading().transform.SetParent(root.transform, false);
-            BuildCoinBar().transform.SetParent(root.transform, false);
+            BuildLoading(root.transform);
+            BuildCoinBar(root.transform);
             SodaFactoryGameManager game = FactoryScene.Build(root.transform);
             JuiceLineScene.Build(root.transform);
             CheckoutScene.Build(root.transform, game);
@@ -27,9 +27,9 @@ namespace Host
         }
 
         /// <summary>The loading screen: side images and the bottle whose level follows its x position.</summary>
-        public static LoadingUIManager BuildLoading()
+        public static LoadingUIManager BuildLoading(Transform parent = null)
         {
-            GameObject root = new GameObject("Loading");
+            GameObject root = Node("Loading", parent);
             root.SetActive(false);
             LoadingUIManager loading = root.AddComponent<LoadingUIManager>();
             loading.LeftUI = new[] { UI<Image>("Left", new Vector2(200f, 540f), new Vector2(400f, 1080f), root.transform) };
@@ -42,9 +42,9 @@ namespace Host
         }
 
         /// <summary>The coin bar: the coin label, its effects and the return button.</summary>
-        public static SodaFactoryUIManager BuildCoinBar()
+        public static SodaFactoryUIManager BuildCoinBar(Transform parent = null)
         {
-            GameObject root = new GameObject("UI");
+            GameObject root = Node("UI", parent);
             root.SetActive(false);
             SodaFactoryUIManager ui = root.AddComponent<SodaFactoryUIManager>();
             ui.ReturnButton = UI<Image>("ReturnButton", new Vector2(80f, 1000f), new Vector2(120f, 120f), root.transform).gameObject;

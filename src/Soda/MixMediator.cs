@@ -7,8 +7,9 @@ namespace Soda
     /// <summary>
     /// Runs the cap and label stage (GameMixStage) over the filled bottles: for each bottle in
     /// turn the conveyor brings it to the work spot, the child picks a cap and screws it on
-    /// (StageOfHatManage), then picks a label and smooths it on (StickMarkStageManager). After
-    /// the last bottle it reports the packaging done and calls the callback.
+    /// (StageOfHatManage), then picks a label and smooths it on (StickMarkStageManager), then
+    /// picks a sticker for above it (StageOfStickStage). After the last bottle it reports the
+    /// packaging done and calls the callback.
     /// </summary>
     public class MixMediator : MonoBehaviour
     {
@@ -29,6 +30,7 @@ namespace Soda
 
         private UnityAction _callBack;
         private bool _isCapOn;
+        private bool _isStickerOn;
 
         /// <summary>
         /// Starts the stage; CallBack runs once every bottle has its cap and label.
@@ -67,6 +69,19 @@ namespace Soda
                 MixStage.StickStage.SetTargetBottle(bottle);
                 yield return MixStage.StickStage.EnterStickStage();
                 yield return MixStage.StickStage.WaitToStageEnd();
+
+                main.CurrentSodaStage = SodaStage.上商标阶段;
+                _isStickerOn = false;
+                Singleton<StageOfStickStage>.Instance.CallBack = () => _isStickerOn = true;
+                Singleton<SolaSubManager>.Instance.GeneratorSliderUiPrefabs(SliderUIType.上层商标);
+                Singleton<SolaSubManager>.Instance.ShowOrHidePanel(true);
+                yield return new WaitForSeconds(0.3f);
+                Singleton<SolaSubManager>.Instance.BlockPlane.SetActive(false);
+                while (!_isStickerOn)
+                {
+                    yield return null;
+                }
+                Singleton<SolaSubManager>.Instance.ShowOrHidePanel(false);
                 UnScroll = true;
             }
 

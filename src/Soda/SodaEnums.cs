@@ -14,7 +14,8 @@ namespace Soda
     }
 
     /// <summary>
-    /// The item panels SolaSubManager can fill.
+    /// The item panels SolaSubManager can fill. 装饮料 (asked for by the pour stage) is the bottle
+    /// panel 瓶子.
     /// </summary>
     public enum SliderUIType
     {
@@ -23,7 +24,7 @@ namespace Soda
         瓶子,
         水果混合汽水,
         盖盖子,
-        装饮料,
+        装饮料 = 瓶子,
     }
 
     /// <summary>

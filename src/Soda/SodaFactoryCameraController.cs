@@ -70,6 +70,7 @@ namespace Soda
 				totalDistance += distances [i];
 			}
 
+			float delay = 0f;
 			for (int i = 0; i < durations.Length; i++) {
 				// If every point is at the same place the total distance is zero and the durations
 				// become NaN.
@@ -78,13 +79,13 @@ namespace Soda
 				if (i == 0) {
 					TweenCamera (targetCameras[i], durations [i], 0);
 				} else if (i < durations.Length - 1) {
-					// Each leg waits only for the leg just before it, not the sum of all earlier
-					// legs, so with three or more legs they overlap.
-					TweenCamera (targetCameras[i], durations [i], durations [i - 1]);
+					// Each leg waits for all the earlier legs, so the legs follow one another.
+					TweenCamera (targetCameras[i], durations [i], delay);
 				} else {
-					TweenCamera (targetCameras[i], durations [i], durations [i - 1], endCallback);
+					TweenCamera (targetCameras[i], durations [i], delay, endCallback);
 
 				}
+				delay += durations [i];
 			}
 		}
 			

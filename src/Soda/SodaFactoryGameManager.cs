@@ -81,7 +81,12 @@ namespace Soda
 		public void MoveToNextMachine()
 		{
 			_currentOrderIndex ++;
-			// Calling past the last machine runs off the end of MachineOrder and throws.
+			// Past the last machine the factory hands over to the juice line.
+			if (_currentOrderIndex >= MachineOrder.Length)
+			{
+				MoveToSqueenFruitStage();
+				return;
+			}
 			MachineManager.StartMachine(MachineOrder[_currentOrderIndex]);
 		}
 

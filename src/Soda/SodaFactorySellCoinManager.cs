@@ -73,6 +73,9 @@ namespace Soda
 
         private void GetCoin(GameObject coin, bool isClick)
         {
+            // A coin already taken (moved to SaveCoinPosition) is not counted again.
+            if (coin.transform.parent == SaveCoinPosition)
+                return;
             if (isClick)
             {
                 SoundPlayManager.PlayEffectSound(SodaEffectSounds.点击金币);
@@ -95,9 +98,10 @@ namespace Soda
             {
                 _createdCoin.TakeAllCoin();
                 SoundPlayManager.PlayEffectSound(SodaEffectSounds.收银台金币收好后闪亮, 0.5f);
+                // The last coin TakeAllCoin passed in has already started the close.
+                return;
             }
-            // Reaching the total can happen several times during TakeAllCoin, so the close
-            // coroutine may start more than once.
+            // Each coin is counted once, so the total is reached once and the register closes once.
             if(_currentGetCoinNumber >= _coinNumber && _addCoinEnd != null)
                 StartCoroutine(DelayCloseCashRegister());
         }

@@ -155,8 +155,7 @@ namespace Soda
 			_unaddSugers = new List<GameObject>();
 			for (int i = 0; i < Sugers.Length; i++)
 			{
-				// Only element 0 is reactivated, whatever i is.
-				Sugers[0].gameObject.SetActive(true);
+				Sugers[i].gameObject.SetActive(true);
 				_unaddSugers.Add(Sugers[i].gameObject);
 			}
 			// The idle hint pulses a random cube that has not been added yet.

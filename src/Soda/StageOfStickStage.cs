@@ -1,11 +1,13 @@
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace Soda
 {
     /// <summary>
-    /// The small upper label: a label dropped on the "StickUpperTag" zone sets BrandType and is
-    /// then put on the current bottle by SetTextureOnBottle.
+    /// The small upper label (sticker): one dropped from its panel on the "StickUpperTag" zone
+    /// sets BrandType and is then put on the current bottle by SetTextureOnBottle, which then
+    /// runs CallBack.
     /// </summary>
     public class StageOfStickStage : Singleton<StageOfStickStage>
     {
@@ -20,6 +22,11 @@ namespace Soda
         public Texture2D[] TagImage;
 
         /// <summary>
+        /// Runs once a sticker is on the bottle.
+        /// </summary>
+        public UnityAction CallBack;
+
+        /// <summary>
         /// Shows the chosen upper label on the current bottle's upper-label material
         /// ("pingbiao") and records it in the bottle's data.
         /// </summary>
@@ -30,6 +37,10 @@ namespace Soda
             tagMaterial.color = Color.white;
             tagMaterial.mainTexture = TagImage[(int)BrandType];
             bottle.SodaData.SodaBottleUpperTag = BrandType;
+            if (CallBack != null)
+            {
+                CallBack();
+            }
         }
     }
 }
