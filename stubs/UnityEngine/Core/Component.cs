@@ -68,11 +68,6 @@ namespace UnityEngine
             return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return _gameObject.GetComponentInParent<T>();
-        }
-
         /// <summary>Whether the loop sends this component its per-frame messages.</summary>
         internal virtual bool Running
         {

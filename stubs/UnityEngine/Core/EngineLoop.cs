@@ -109,18 +109,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends a message with one argument to every running component that declares it.</summary>
-        public static void Broadcast(string message, object argument)
-        {
-            foreach (Component c in Live())
-            {
-                if (!c.Running) continue;
-                MethodInfo method = Find(c.GetType(), message, 1);
-                if (method != null) method.Invoke(c, new[] { argument });
-            }
-        }
-
-        private static MethodInfo Find(Type type, string name, int parameters = 0)
+        private static MethodInfo Find(Type type, string name)
         {
             lock (_methods)
             {
@@ -128,15 +117,14 @@ namespace UnityEngine
                 {
                     _methods[type] = byName = new Dictionary<string, MethodInfo>();
                 }
-                string key = name + "/" + parameters;
-                if (!byName.TryGetValue(key, out MethodInfo found))
+                if (!byName.TryGetValue(name, out MethodInfo found))
                 {
                     for (Type t = type; t != null && found == null; t = t.BaseType)
                     {
                         found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                            .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameters);
+                            .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
                     }
-                    byName[key] = found;
+                    byName[name] = found;
                 }
                 return found;
             }

@@ -161,15 +161,5 @@ namespace UnityEngine
             found.AddRange(go.Components.OfType<T>());
             foreach (Transform child in go.transform.Children) Collect(child.gameObject, includeInactive, found);
         }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T found = t.gameObject.GetComponent<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
     }
 }

@@ -123,21 +123,6 @@ namespace UnityEngine
             Invokes.Add(new KeyValuePair<float, string>(Time.time + time, methodName));
         }
 
-        public void CancelInvoke()
-        {
-            Invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Invokes.RemoveAll(i => i.Value == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.Exists(i => i.Value == methodName);
-        }
-
         /// <summary>Resumes the coroutines and the invokes that are due (the loop calls this after Update).</summary>
         internal void Tick()
         {
