@@ -166,11 +166,6 @@ namespace UnityEngine
             return new Vector3(Div(p.x, _localScale.x), Div(p.y, _localScale.y), Div(p.z, _localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
         public Vector3 InverseTransformDirection(Vector3 direction)
         {
             return Quaternion.Inverse(rotation) * direction;

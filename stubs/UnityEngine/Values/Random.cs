@@ -1,5 +1,4 @@
-// Stand-in for Unity's Random (no Unity on this machine): one shared System.Random; InitState
-// reseeds it (the host or a test may call it for a repeatable run).
+// Stand-in for Unity's Random (no Unity on this machine): one shared System.Random.
 using System;
 
 namespace UnityEngine
@@ -7,11 +6,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random _random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            _random = new System.Random(seed);
-        }
 
         /// <summary>A float in [0, 1].</summary>
         public static float value

@@ -24,8 +24,6 @@ namespace UnityEngine
         {
         }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
         public float x { get { return _x; } set { _x = value; } }
         public float y { get { return _y; } set { _y = value; } }
         public float width { get { return _width; } set { _width = value; } }
