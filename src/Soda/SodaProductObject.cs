@@ -53,14 +53,10 @@ namespace Soda
         /// Pours one layer of the given colour: the layer's colour ("_Color" + layer number) is
         /// set and the level rises to the layer's height in 0.48 s. Input comes back when the
         /// layer is in; after the sixth layer the number of distinct colours is reported and
-        /// CallBack runs. A full bottle takes no more layers.
+        /// CallBack runs.
         /// </summary>
         public void SetLayerColorSoda(Color color, UnityAction CallBack)
         {
-            if (_heightLayerIndex >= LayerCount)
-            {
-                return;
-            }
             if (!_colors.Contains(color))
             {
                 _colors.Add(color);
