@@ -1,3 +1,4 @@
+using DG.Tweening;
 using Soda;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,6 +12,9 @@ namespace Host
     /// </summary>
     public static class MainScene
     {
+        /// <summary>Seconds the loading screen's clip plays (the clip is an engine asset that is not here).</summary>
+        private const float LOADING_TIME = 3f;
+
         /// <summary>Builds every part under one inactive root, then wakes them together as a scene load does.</summary>
         public static void Build()
         {
@@ -26,7 +30,10 @@ namespace Host
             root.SetActive(true);
         }
 
-        /// <summary>The loading screen: side images and the bottle whose level follows its x position.</summary>
+        /// <summary>
+        /// The loading screen: side images and the bottle whose level follows its x position. Its
+        /// clip slides the bottle until it is full, then hides the screen.
+        /// </summary>
         public static LoadingUIManager BuildLoading(Transform parent = null)
         {
             GameObject root = Node("Loading", parent);
@@ -37,6 +44,7 @@ namespace Host
             LoadingSoda soda = Add<LoadingSoda>("LoadingSoda", root.transform, new Vector3(-0.35f, 0f, 0f));
             soda.SodaRenderer = Renderer<MeshRenderer>("Bottle", soda.transform, "pingzi", "yeti");
             soda.Cap = Node("Cap", soda.transform);
+            soda.transform.DOLocalMove(new Vector3(0.15f, 0f, 0f), LOADING_TIME).SetEase(Ease.Linear).OnComplete(() => root.SetActive(false));
             root.SetActive(true);
             return loading;
         }

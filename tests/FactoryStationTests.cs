@@ -18,7 +18,6 @@ public class FactoryStationTests
     {
         EngineLoop.Reset();
         Analytics.Recorded.Clear();
-        Input.SetMouse(Vector3.zero, false);
         _root = new GameObject("汽水主场景").transform;
         _root.gameObject.SetActive(false);
         SceneKit.EventSystem().transform.SetParent(_root, false);
@@ -44,18 +43,16 @@ public class FactoryStationTests
         return Analytics.Recorded.Any(r => r.Name == e.GetEnumDescription());
     }
 
-    /// <summary>Presses at the first point and moves through the rest one frame apart, then lets go (the mouse mirrors it for polled input).</summary>
+    /// <summary>Presses at the first point and moves through the rest one frame apart, then lets go.</summary>
     private static void Drag(params Vector2[] points)
     {
         PointerEventData data = PointerInput.Down(points[0]);
         foreach (Vector2 p in points.Skip(1))
         {
-            Input.SetMouse(p, true);
             PointerInput.Move(data, p);
             EngineLoop.Step(1f / 30f);
         }
         PointerInput.Up(data);
-        Input.SetMouse(Vector3.zero, false);
     }
 
     /// <summary>A finger turning around target's screen point by degrees (counter-clockwise if positive) in 30 degree steps.</summary>

@@ -87,7 +87,7 @@ public class MainSceneUITests
     }
 
     [Fact]
-    public void LoadingScreenWidensTheSidesByTheAspectAndTheBottleFillsWithItsPosition()
+    public void LoadingScreenWidensTheSidesByTheAspectThenItsBottleFillsAndItCloses()
     {
         Screen.width = 2400;
         try
@@ -102,12 +102,11 @@ public class MainSceneUITests
 
             LoadingSoda soda = loading.GetComponentInChildren<LoadingSoda>();
             Material liquid = soda.SodaRenderer.materials.First(m => m.name.Contains("yeti"));
-            Assert.Equal(0f, liquid.GetFloat("_high"), 4);
-            Assert.Equal(1f, soda.Cap.transform.localPosition.y, 4);
-            soda.transform.position = new Vector3(0.15f, 0f, 0f);
-            EngineLoop.Step(0.1f);
-            Assert.Equal(0.1f, liquid.GetFloat("_high"), 4);
-            Assert.Equal(0f, soda.Cap.transform.localPosition.y, 4);
+            Assert.InRange(liquid.GetFloat("_high"), 0f, 0.01f);
+            Assert.InRange(soda.Cap.transform.localPosition.y, 0.9f, 1f);
+            Assert.True(Program.RunUntil(() => !loading.gameObject.activeSelf, 5f));
+            Assert.Equal(0.1f, liquid.GetFloat("_high"), 2);
+            Assert.Equal(0f, soda.Cap.transform.localPosition.y, 2);
         }
         finally
         {

@@ -1,6 +1,7 @@
 // Stand-in for Unity's ExecuteEvents (no Unity on this machine): sends an event to the enabled
 // components of an active object that implement the handler interface, or to the first such
-// object up the hierarchy. Exceptions from a handler are not caught.
+// object up the hierarchy. An exception from a handler is logged, and the other handlers still run.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -20,7 +21,17 @@ namespace UnityEngine.EventSystems
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             List<T> handlers = Handlers<T>(target);
-            foreach (T handler in handlers) functor(handler, eventData);
+            foreach (T handler in handlers)
+            {
+                try
+                {
+                    functor(handler, eventData);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
             return handlers.Count > 0;
         }
 

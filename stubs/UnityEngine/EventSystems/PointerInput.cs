@@ -1,8 +1,8 @@
 // Stand-in for the pointer part of Unity's input module (no Unity on this machine): a host or a
 // test presses, moves and releases one pointer (a finger) at screen points, and the events reach
-// the objects under it through ExecuteEvents as the module would send them. Run frames between the
-// calls as real input would. While no event system is enabled, input is ignored and a press in
-// progress is dropped.
+// the objects under it through ExecuteEvents as the module would send them. The finger also moves
+// and holds the mouse, as a touch does on a phone. Run frames between the calls as real input
+// would. While no event system is enabled, no event is sent and a press in progress is dropped.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -12,6 +12,7 @@ namespace UnityEngine.EventSystems
         /// <summary>Presses at position: pointer down on the top object under it (or its nearest handling parent).</summary>
         public static PointerEventData Down(Vector2 position)
         {
+            Input.SetMouse(position, true);
             EventSystem system = EventSystem.current;
             PointerEventData data = new PointerEventData(system) { position = position, pressPosition = position };
             if (system == null) return data;
@@ -32,6 +33,7 @@ namespace UnityEngine.EventSystems
         /// </summary>
         public static void Move(PointerEventData data, Vector2 position)
         {
+            Input.SetMouse(position, true);
             EventSystem system = EventSystem.current;
             if (system == null)
             {
@@ -64,6 +66,7 @@ namespace UnityEngine.EventSystems
         /// </summary>
         public static void Up(PointerEventData data)
         {
+            Input.SetMouse(data.position, false);
             EventSystem system = EventSystem.current;
             if (system == null)
             {

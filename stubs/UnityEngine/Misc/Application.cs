@@ -49,5 +49,10 @@ namespace UnityEngine
         {
             Console.WriteLine("Error: " + message);
         }
+
+        public static void LogException(Exception exception)
+        {
+            Console.WriteLine(exception);
+        }
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Input, Touch and KeyCode (no Unity on this machine): there is no device; the
-// host or a test sets the mouse, the touches and key presses through SetMouse, SetTouches, PressKey.
+// Stand-in for Unity's Input, Touch and KeyCode (no Unity on this machine): there is no device; a
+// PointerInput finger sets the mouse (SetMouse), the host or a test the touches and key presses
+// (SetTouches, PressKey).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -42,7 +43,7 @@ namespace UnityEngine
             return _keyDownFrame.TryGetValue(key, out int frame) && frame == Time.frameCount;
         }
 
-        /// <summary>Host/test: the mouse is at position, with the left button held or not.</summary>
+        /// <summary>PointerInput: the mouse is at position, with the left button held or not.</summary>
         public static void SetMouse(Vector3 position, bool held)
         {
             _mousePosition = position;
