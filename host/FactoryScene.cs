@@ -180,8 +180,8 @@ namespace Host
         }
 
         /// <summary>
-        /// Stir machine: the essence, the lemon and the sweetener on the tray, and the stirrer. Camera 0
-        /// sees the tray and the pot.
+        /// Stir machine: the essence, the lemon and the sweetener on the tray, the stirrer and the button
+        /// held to stir. Camera 0 sees the tray, the pot and the button.
         /// </summary>
         public static SodaFactoryStirMachine BuildStir(Transform root)
         {
@@ -196,12 +196,12 @@ namespace Host
             machine.MachineAnimator = body.AddComponent<SodaFactoryStirMachineAnimatorController>();
             machine.MachineAnimator.MachineHash = body.AddComponent<SodaFactoryStirMachineAnimatorHash>();
             Animator animator = Animator(body, "待机", "待机>伸出托盘:伸出托盘", "托盘待机>收回托盘:收回托盘",
-                "待机>搅拌器下移:按下搅拌器", "搅拌>弹起搅拌器:搅拌结束");
+                "准备搅拌器>搅拌器下移:按下搅拌器", "搅拌器下移>准备搅拌器:搅拌时间不够停止", "搅拌>准备搅拌器:搅拌时间不够停止",
+                "搅拌>弹起搅拌器:搅拌结束");
             animator.AddTransition("伸出托盘", "托盘待机", 1f);
-            animator.AddTransition("收回托盘", "待机", 1f);
+            animator.AddTransition("收回托盘", "准备搅拌器", 1f);
             animator.AddTransition("搅拌器下移", "搅拌", 1f);
-            animator.AddTransition("弹起搅拌器", "准备搅拌器", 1f);
-            animator.AddTransition("准备搅拌器", "待机", 0.5f);
+            animator.AddTransition("弹起搅拌器", "待机", 1f);
             animator.AddBehaviour(new AnimationStateMachine());
             machine.MachineAnimator.MachineAnimator = animator;
 
@@ -223,6 +223,8 @@ namespace Host
             {
                 Collider(item.gameObject, new Vector3(0.2f, 0.3f, 0.2f));
             }
+            machine.StartButton = Node("StartButton", t, new Vector3(0.8f, 0.3f, -0.6f));
+            Collider(machine.StartButton, new Vector3(0.3f, 0.3f, 0.1f));
             return machine;
         }
 

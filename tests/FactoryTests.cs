@@ -195,15 +195,36 @@ public class FactoryTests
         Drag(stir.Sweetener, _pot);
         Assert.True(Sent("bbgzsd006"));
 
-        Assert.True(Program.RunUntil(() => _pot.StirMachineEffect.gameObject.activeSelf, 3f));
+        EngineLoop.Run(1.2f);
+        PointerEventData hold = PointerInput.Down(SceneKit.ScreenPoint(stir.StartButton.transform));
+        Assert.True(_pot.StirMachineEffect.gameObject.activeSelf);
         Assert.True(_pot.EssenceEffect.gameObject.activeSelf);
         EngineLoop.Run(2.9f);
         Assert.False(Sent("bbgzsd007"));
         EngineLoop.Run(0.2f);
         Assert.True(Sent("bbgzsd007"));
+        PointerInput.Up(hold);
         Assert.True(Program.RunUntil(() => MainScene.MachineStarted(Station<SodaFactoryWaterWheelMachine>()), 6f));
         Assert.False(_pot.StirMachineEffect.gameObject.activeSelf);
         Assert.False(_pot.EssenceEffect.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LettingTheStirButtonGoEarlyStopsTheStirAndTheHeldTimeCountsOnTheNextPress()
+    {
+        SodaFactoryStirMachine stir = StartAt<SodaFactoryStirMachine>(Machine.搅拌机, Machine.水车);
+        EngineLoop.Run(1.2f);
+        foreach (Component item in new Component[] { stir.Essence, stir.Lemon, stir.Sweetener }) Drag(item, _pot);
+        EngineLoop.Run(1.2f);
+        Hold(stir.StartButton.transform, 2f);
+        Assert.True(stir.MachineAnimator.MachineAnimator.GetCurrentAnimatorStateInfo(0).IsName("准备搅拌器"));
+        EngineLoop.Run(5f);
+        Assert.False(_pot.StirMachineEffect.gameObject.activeSelf);
+        Assert.False(Sent("bbgzsd007"));
+        Assert.False(MainScene.MachineStarted(Station<SodaFactoryWaterWheelMachine>()));
+
+        Hold(stir.StartButton.transform, 1.1f);
+        Assert.True(Sent("bbgzsd007"));
     }
 
     [Fact]

@@ -76,10 +76,13 @@ public class JuiceLineTests
     }
 
     [Fact]
-    public void OneFruitOpensNeitherTheTickNorThePress()
+    public void OneFruitIsNamedAndOpensNeitherTheTickNorThePress()
     {
+        AudioClip voice = SceneKit.SilentClip("橙子", 2f);
+        AudioMaster.Clips["am://Voice/" + SodaFruitType.橙子] = voice;
         StartSqueeze();
         Drag(Item(SodaFruitType.橙子), At("FruitMix"));
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.clip == voice && s.isPlaying);
         EngineLoop.Run(3f);
         Assert.Single(_main.SodaSqueezeStage.FruitType);
         Assert.False(UnityEngine.Object.FindObjectOfType<SodaCompleteUI>().SodaCompleteUIElement.activeSelf);

@@ -4,7 +4,7 @@ namespace Soda
 {
     /// <summary>
     /// Plays the spoken guide lines of the juice line through SoundPlayManager. A line is named
-    /// by its SodaGuideSounds member name; a name that is empty or not a member plays nothing.
+    /// by its SodaGuideSounds member name; an empty name plays nothing.
     /// </summary>
     public class GuideSound : Singleton<GuideSound>
     {
@@ -44,7 +44,7 @@ namespace Soda
         /// </summary>
         public void PlayGuideSound(string soundName)
         {
-            if (string.IsNullOrEmpty(soundName) || !Enum.IsDefined(typeof(SodaGuideSounds), soundName))
+            if (string.IsNullOrEmpty(soundName))
             {
                 return;
             }

@@ -137,6 +137,9 @@ namespace Soda
         开始包装果汁啦,
         美味的果汁做好啦来喝果汁喽,
         对不起果汁都卖完了,
+        // The fruits' names, said when a fruit is picked up
+        橙子,
+        辣椒,
     }
 
     /// <summary>

@@ -5,7 +5,8 @@ namespace Soda
 {
 	/// <summary>
 	/// Stir step. The tray comes out, the player drags the essence, the lemon and the sweetener
-	/// into the pot, the tray goes back and the stirrer stirs the pot on its own.
+	/// into the pot, the tray goes back, then the player holds the button for a total of 3 s to
+	/// stir the pot.
 	/// </summary>
 	public class SodaFactoryStirMachine : SodaMachineBase
 	{
@@ -14,34 +15,73 @@ namespace Soda
 		/// </summary>
 		private const int SEASONING_COUNT = 3;
 		/// <summary>
-		/// Seconds the stirrer stirs before it rises.
+		/// Total hold time in seconds that finishes the stir.
 		/// </summary>
-		private const float STIR_TIME = 3f;
+		private const float NEED_PRESS_BUTTON_TIME = 3f;
 
+		public GameObject StartButton;
 		public SodaFactoryStirMachineAnimatorController MachineAnimator;
 		public SodaFactoryStrEssence Essence;
 		public SodaFactoryStrLemon Lemon;
 		public SodaFactoryStrSweetener Sweetener;
 
 		private int _addedCount;
+		private bool _canClickStartButton;
+		private bool _isPressing;
+		private float _totalPressTime;
+		private float _pressStartTime;
+		private Coroutine _stirCoroutine;
 
 		private void Start()
 		{
+			EventTriggerListener.Get(StartButton).onDown = StartButtonOnDown;
+			EventTriggerListener.Get(StartButton).onUp = StartButtonOnUp;
 			Essence.OnAddEssenceSuccess = AddSeasoning;
 			Lemon.OnAddLemonSuccess = AddSeasoning;
 			Sweetener.OnAddSweetenerSuccess = AddSeasoning;
 			MachineAnimator.SetOutOfTheTrayCallback(() => SetCanDrag(true));
-			// Entering the stir state starts the pot's stir effect and the stir time.
-			MachineAnimator.SetStirCallback(() =>
+			// The button becomes pressable when the stirrer is ready, after the tray has gone back
+			// and again after a stir stopped short.
+			MachineAnimator.SetPutDownStirCallback(() =>
 			{
-				Singleton<SodaFactoryPotController>.Instance.PlayStirMachineEffect();
-				StartCoroutine(StirComplete());
+				_canClickStartButton = true;
 			});
-			// Leaving the prepare state, once the stirrer has risen, moves to the next machine.
+			// A press leaves the prepare state: the stirrer goes down and the pot shows the stir.
 			MachineAnimator.SetPrepareToStir(() =>
 			{
-				Singleton<SodaFactoryGameManager>.Instance.MoveToNextMachine();
+				Singleton<SodaFactoryPotController>.Instance.PlayStirMachineEffect();
 			});
+		}
+
+		/// <summary>
+		/// Each press stirs on toward the total hold time. Presses before the stirrer is ready are
+		/// ignored.
+		/// </summary>
+		void StartButtonOnDown(GameObject target)
+		{
+			if (_canClickStartButton)
+			{
+				MachineAnimator.PlayPushButton();
+				_pressStartTime = Time.time;
+				_isPressing = true;
+				_stirCoroutine = StartCoroutine(StirComplete());
+			}
+		}
+
+		/// <summary>
+		/// Releasing before the total hold time stops the stir; the held time counts toward the
+		/// next press.
+		/// </summary>
+		void StartButtonOnUp(GameObject target)
+		{
+			if (_canClickStartButton && _isPressing)
+			{
+				StopCoroutine(_stirCoroutine);
+				_totalPressTime += Time.time - _pressStartTime;
+				Singleton<SodaFactoryPotController>.Instance.StopStirMachineEffect();
+				MachineAnimator.PlayPushNotEnoughTimeTrigger();
+				_isPressing = false;
+			}
 		}
 
 		/// <summary>
@@ -51,6 +91,8 @@ namespace Soda
 		{
 			base.InitMachine();
 			_addedCount = 0;
+			_canClickStartButton = false;
+			_totalPressTime = 0;
 			Essence.gameObject.SetActive(true);
 			Lemon.gameObject.SetActive(true);
 			Sweetener.gameObject.SetActive(true);
@@ -83,7 +125,7 @@ namespace Soda
 		}
 
 		/// <summary>
-		/// The third seasoning retracts the tray and lowers the stirrer.
+		/// The third seasoning retracts the tray.
 		/// </summary>
 		private void AddSeasoning(Seasoning seasoning)
 		{
@@ -93,17 +135,22 @@ namespace Soda
 			{
 				DataCollection.SendCompleteAddSeasoning();
 				MachineAnimator.PlayRecoverTheTray();
-				MachineAnimator.PlayPushButton();
 			}
 		}
 
+		/// <summary>
+		/// Ends the stir once the button has been held for the total time: the stirrer rises, the
+		/// pot's effects stop, and the pot moves on once the stirrer is out of it.
+		/// </summary>
 		private IEnumerator StirComplete()
 		{
-			yield return new WaitForSeconds(STIR_TIME);
+			yield return new WaitForSeconds(NEED_PRESS_BUTTON_TIME - _totalPressTime);
+			_canClickStartButton = false;
 			MachineAnimator.PlayResetButton();
 			Singleton<SodaFactoryPotController>.Instance.StopStirMachineEffect();
 			Singleton<SodaFactoryPotController>.Instance.StopEssenceEffect();
 			DataCollection.SendCompleteStirMachine();
+			Singleton<SodaFactoryGameManager>.Instance.MoveToNextMachine(1.5f);
 		}
 	}
 }
