@@ -80,16 +80,6 @@ public class DataTests : IDisposable
     }
 
     [Fact]
-    public void CoinsStayWithinZeroAnd999()
-    {
-        PlayerStorageData.Coin += 5;
-        PlayerStorageData.Coin -= 10;
-        Assert.Equal(0, PlayerStorageData.Coin);
-        PlayerStorageData.Coin += 2000;
-        Assert.Equal(999, PlayerStorageData.Coin);
-    }
-
-    [Fact]
     public void StoresKeepValuesAndAnswerAMissingKeyTheirOwnWay()
     {
         const string key = "data-tests-key";

@@ -53,7 +53,7 @@ namespace Soda
 
 		public void SubCoin(int subNumber)
 		{
-			// The coin store (MoneySettingModule) keeps the total from going below zero.
+			// Nothing here stops the coin total from going below zero.
 			PlayerStorageData.Coin -= subNumber;
 
 			CoinNumber.text = PlayerStorageData.Coin.ToString();
