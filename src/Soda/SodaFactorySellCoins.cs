@@ -79,7 +79,7 @@ namespace Soda
         public void TakeAllCoin()
         {
             // Every coin still active is sent, including ones already in flight whose jump has not
-            // yet hidden them; the coin manager skips those it has already taken.
+            // yet hidden them.
             for (int i = 0; i < Coins.Length; i++)
             {
                 if (Coins[i].activeSelf)
