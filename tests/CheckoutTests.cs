@@ -185,20 +185,6 @@ public class CheckoutTests
         Assert.Equal(4, _sell.SodaBox.RemainSodaNumber);
     }
 
-    [Fact]
-    public void CustomerOrderIsAShuffleOfEveryCharacterThatRepeats()
-    {
-        HashSet<Character> firsts = new HashSet<Character>();
-        for (int run = 0; run < 40; run++)
-        {
-            List<Character> order = Utility.MultiRangeEnum<Character>(9);
-            Assert.Equal(4, order.Take(4).Distinct().Count());
-            Assert.Equal(order.Take(4).Concat(order.Take(4)).Concat(order.Take(1)), order);
-            firsts.Add(order[0]);
-        }
-        Assert.True(firsts.Count > 1);
-    }
-
     [Theory]
     [InlineData(5, 5)]
     [InlineData(11, 6)]

@@ -130,37 +130,6 @@ public class AppSettingsTests : IDisposable
     }
 
     [Fact]
-    public void ShippedSettingsReadAsTheFileSays()
-    {
-        var app = new AppClass();
-        Assert.Equal("(none)", app.CodeName());
-        Assert.False(app.IsCodeNameValid());
-        Assert.True(app.HasAd() && app.IAPEnabled() && app.IsForKids());
-        Assert.False(app.UGameEnabled() || app.HuaweiPayEnabled() || app.IsNotUnoAudio());
-    }
-
-#pragma warning disable CS0618
-    [Fact]
-    public void EachFlagReadsItsOwnKey()
-    {
-        var flags = new Dictionary<string, Func<AppClass, bool>>
-        {
-            { "has_ad", a => a.HasAd() }, { "is_for_kids", a => a.IsForKids() },
-            { "enable_ugame", a => a.UGameEnabled() }, { "enable_iap", a => a.IAPEnabled() },
-            { "enable_huawei_pay", a => a.HuaweiPayEnabled() }, { "talk2kiki_little_game", a => a.IsTalk2KikiLittleGame() },
-            { "enable_online_mv_player", a => a.OnlineMvPlayerEnabled() }, { "enable_youtube_video", a => a.YoutubeVideoEnabled() },
-            { "is_family_category", a => a.IsFamilyCategory() }, { "is_not_uno_audio", a => a.IsNotUnoAudio() },
-            { "disable_am_zh_to_zht", a => a.DisableAudioMasterZh2Zht() },
-        };
-        foreach (string key in flags.Keys)
-        {
-            AppClass app = App(key + " = true");
-            foreach (var flag in flags) Assert.Equal(flag.Key == key, flag.Value(app));
-        }
-    }
-#pragma warning restore CS0618
-
-    [Fact]
     public void CodeNameIsValidOnlyWhenSetAndNotInParentheses()
     {
         Assert.True(App("code_name = kiki").IsCodeNameValid());

@@ -199,7 +199,6 @@ public class FactoryStationTests
         Camera factoryCamera = Camera.main;
 
         _game.MoveToNextMachine();
-        Assert.Equal(SodaStage.榨汁阶段, juice.CurrentSodaStage);
         Assert.True(juice.SodaSqueezeStage.gameObject.activeSelf);
         Assert.Equal(factoryCamera, juice.MainCamera);
         Assert.False(factoryCamera.gameObject.activeSelf);

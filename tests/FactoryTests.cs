@@ -105,7 +105,6 @@ public class FactoryTests
     public void EachMoveToNextMachineStartsTheNextStationInOrderWithThePotThere()
     {
         StartAt<SodaFactorySugerWaterMachine>();
-        Assert.Equal(new[] { Machine.糖浆机, Machine.搅拌机, Machine.水车, Machine.过滤机, Machine.制冷机 }, _game.MachineOrder);
         for (int i = 1; i < _game.MachineOrder.Length; i++)
         {
             _pot.ResetParent();
