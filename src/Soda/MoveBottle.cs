@@ -81,27 +81,16 @@ namespace Soda
 
         /// <summary>
         /// Moves the whole row (the bottle's parent) so that this bottle stops at the work spot,
-        /// then starts callBack. A bottle already there starts callBack on the next frame.
+        /// then starts callBack.
         /// </summary>
         public void MoveToMiddlePositon(GameObject bottle, IEnumerator callBack)
         {
             Transform row = bottle.transform.parent;
             Vector3 offset = MiddlePosition.position - bottle.transform.position;
-            if (offset.sqrMagnitude < 1e-8f)
-            {
-                StartCoroutine(NextFrame(callBack));
-                return;
-            }
             row.DOMove(row.position + offset, MoveTime).SetEase(Ease.Linear).OnComplete(() =>
             {
                 StartCoroutine(callBack);
             });
-        }
-
-        private IEnumerator NextFrame(IEnumerator callBack)
-        {
-            yield return null;
-            yield return StartCoroutine(callBack);
         }
     }
 }

@@ -43,16 +43,14 @@ namespace Talmenix.Uno
     public class AudioChannel
     {
         private readonly string _name;
-        private readonly Transform _parent;
         private readonly AudioPlayMode _mode;
         private readonly List<AudioPlayData> _sounds = new List<AudioPlayData>();
         private GameObject _host;
         private float _volume = 1f;
 
-        public AudioChannel(string name, Transform parent, AudioPlayMode mode)
+        public AudioChannel(string name, AudioPlayMode mode)
         {
             _name = name;
-            _parent = parent;
             _mode = mode;
         }
 
@@ -107,14 +105,7 @@ namespace Talmenix.Uno
             if (_host == null)
             {
                 _host = new GameObject("AudioChannel " + _name);
-                if (_parent != null)
-                {
-                    _host.transform.SetParent(_parent, false);
-                }
-                else
-                {
-                    Object.DontDestroyOnLoad(_host);
-                }
+                Object.DontDestroyOnLoad(_host);
             }
 
             AudioSource source = _host.AddComponent<AudioSource>();

@@ -33,12 +33,12 @@ namespace Talmenix.Uno
         public static readonly Dictionary<string, AudioClip> Clips = new Dictionary<string, AudioClip>();
 
         /// <summary>
-        /// A new channel. Its sources live on a hidden object under parent, or, when parent is
-        /// null, on a root object kept across scene loads.
+        /// A new channel. Its sources live on a root object kept across scene loads; every caller
+        /// passes no parent.
         /// </summary>
         public static AudioChannel Create(string name, Transform parent, AudioPlayMode mode)
         {
-            return new AudioChannel(name, parent, mode);
+            return new AudioChannel(name, mode);
         }
     }
 }
