@@ -1,17 +1,10 @@
 // Stand-in for Unity's Transform and RectTransform (no Unity on this machine): local values with
 // real parent/child maths for the world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform _parent;
         internal readonly List<Transform> Children = new List<Transform>();
@@ -55,11 +48,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return Children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return Children.ToArray().GetEnumerator();
         }
 
         public void SetParent(Transform p)
@@ -138,21 +126,6 @@ namespace UnityEngine
             set { _localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 local = _localPosition + _localRotation * Vector3.Scale(_localScale, point);
@@ -166,27 +139,9 @@ namespace UnityEngine
             return new Vector3(Div(p.x, _localScale.x), Div(p.y, _localScale.y), Div(p.z, _localScale.z));
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
+        public void Rotate(Vector3 eulers)
         {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) _localRotation = _localRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, relativeTo == Space.Self ? axis : InverseTransformDirection(axis));
-            _localRotation = _localRotation * q;
+            _localRotation = _localRotation * Quaternion.Euler(eulers);
         }
 
         public void LookAt(Transform target)

@@ -117,13 +117,6 @@ namespace UnityEngine
             Evaluate();
         }
 
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-
-        public int GetInteger(int id)
-        {
-            return _ints.TryGetValue(id, out int v) ? v : 0;
-        }
-
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 
         public void SetFloat(int id, float value)
@@ -131,8 +124,6 @@ namespace UnityEngine
             if (Accepts()) _floats[id] = value;
             Evaluate();
         }
-
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 
         public float GetFloat(int id)
         {
@@ -249,10 +240,7 @@ namespace UnityEngine
                 {
                     case AnimatorConditionMode.If: ok = _triggers.Contains(id) || GetBool(id); break;
                     case AnimatorConditionMode.IfNot: ok = !GetBool(id); break;
-                    case AnimatorConditionMode.Greater: ok = value > c.threshold; break;
-                    case AnimatorConditionMode.Less: ok = value < c.threshold; break;
-                    case AnimatorConditionMode.Equals: ok = value == c.threshold; break;
-                    default: ok = value != c.threshold; break;
+                    default: ok = value == c.threshold; break;
                 }
                 if (!ok) return false;
             }
@@ -344,7 +332,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Stand-in for the editor's transition condition: If is a trigger or a true bool, IfNot a false bool; the rest compare an int or float.</summary>
+    /// <summary>Stand-in for the editor's transition condition: If is a trigger or a true bool, IfNot a false bool; Equals compares an int or float.</summary>
     public struct AnimatorCondition
     {
         public AnimatorConditionMode mode;
@@ -363,9 +351,6 @@ namespace UnityEngine
     {
         If = 1,
         IfNot = 2,
-        Greater = 3,
-        Less = 4,
-        Equals = 6,
-        NotEqual = 7
+        Equals = 6
     }
 }

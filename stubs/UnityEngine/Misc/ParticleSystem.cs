@@ -9,9 +9,6 @@ namespace UnityEngine
         private bool _playing;
         private float _time;
 
-        /// <summary>Starts playing whenever its GameObject becomes active (the engine's default).</summary>
-        public bool playOnAwake { get; set; } = true;
-
         public bool loop { get; set; } = true;
 
         /// <summary>Seconds one cycle lasts.</summary>
@@ -65,9 +62,10 @@ namespace UnityEngine
             return gameObject.activeInHierarchy ? new[] { this } : new ParticleSystem[0];
         }
 
+        /// <summary>Starts playing whenever its GameObject becomes active (play on awake, the engine's default).</summary>
         private void OnEnable()
         {
-            if (playOnAwake) Play(false);
+            Play(false);
         }
 
         private void OnDisable()

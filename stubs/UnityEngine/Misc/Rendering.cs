@@ -84,7 +84,6 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             _floats = new Dictionary<string, float>();
             _colors = new Dictionary<string, Color>();
             _vectors = new Dictionary<string, Vector4>();
@@ -92,19 +91,16 @@ namespace UnityEngine
             _offsets = new Dictionary<string, Vector2>();
         }
 
-        /// <summary>A copy with the same name, shader and property values.</summary>
+        /// <summary>A copy with the same name and property values.</summary>
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             _floats = new Dictionary<string, float>(source._floats);
             _colors = new Dictionary<string, Color>(source._colors);
             _vectors = new Dictionary<string, Vector4>(source._vectors);
             _textures = new Dictionary<string, Texture>(source._textures);
             _offsets = new Dictionary<string, Vector2>(source._offsets);
         }
-
-        public Shader shader { get; set; }
 
         /// <summary>The "_Color" property.</summary>
         public Color color
@@ -171,16 +167,12 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
     }
 
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 

@@ -109,11 +109,6 @@ namespace UnityEngine
             return FromBasis(r, u, f);
         }
 
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
         // Quaternion of the rotation matrix whose columns are r, u, f.
         private static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
         {

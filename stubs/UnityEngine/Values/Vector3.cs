@@ -70,11 +70,6 @@ namespace UnityEngine
             get { return Normalize(this); }
         }
 
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
         public static Vector3 Normalize(Vector3 value)
         {
             float m = value.magnitude;
