@@ -16,7 +16,7 @@ namespace Soda
         /// <summary>
         /// Seconds the camera takes to reach the cap and label view.
         /// </summary>
-        private const float CameraMoveTime = 0.5f;
+        private const float CAMERA_MOVE_TIME = 0.5f;
 
         /// <summary>
         /// Set once the first bottle is done, so the panels' intro scroll is not shown again.
@@ -47,7 +47,7 @@ namespace Soda
             main.SkinCameraControl.MoveCameraToPutHatStage();
             MixStage.PutHatStage.gameObject.SetActive(true);
             MixStage.StickStage.gameObject.SetActive(true);
-            yield return new WaitForSeconds(CameraMoveTime);
+            yield return new WaitForSeconds(CAMERA_MOVE_TIME);
 
             int bottleCount = main.SodaManage.ParentNode.transform.childCount;
             for (int i = 0; i < bottleCount; i++)

@@ -13,7 +13,7 @@ namespace Soda
         /// <summary>
         /// Seconds the conveyor takes to bring the next bottle to the work spot.
         /// </summary>
-        private const float MoveTime = 1.2f;
+        private const float MOVE_TIME = 1.2f;
 
         /// <summary>
         /// Where the row of bottles starts for the cap and label stage (the first bottle's spot).
@@ -87,7 +87,7 @@ namespace Soda
         {
             Transform row = bottle.transform.parent;
             Vector3 offset = MiddlePosition.position - bottle.transform.position;
-            row.DOMove(row.position + offset, MoveTime).SetEase(Ease.Linear).OnComplete(() =>
+            row.DOMove(row.position + offset, MOVE_TIME).SetEase(Ease.Linear).OnComplete(() =>
             {
                 StartCoroutine(callBack);
             });

@@ -14,12 +14,12 @@ namespace Soda
         /// <summary>
         /// Seconds a full camera move takes.
         /// </summary>
-        private const float MoveTime = 1f;
+        private const float MOVE_TIME = 1f;
 
         /// <summary>
         /// Seconds a short move inside one station takes.
         /// </summary>
-        private const float ShortMoveTime = 0.5f;
+        private const float SHORT_MOVE_TIME = 0.5f;
 
         /// <summary>
         /// The camera that films the juice line; it takes over from the factory camera at the
@@ -79,8 +79,8 @@ namespace Soda
                 current.gameObject.SetActive(false);
             }
             JuiceCamera.gameObject.SetActive(true);
-            JuiceCamera.DOFieldOfView(squeezeCamera.fieldOfView, MoveTime);
-            MoveTo(squeezeCamera.transform, MoveTime, null);
+            JuiceCamera.DOFieldOfView(squeezeCamera.fieldOfView, MOVE_TIME);
+            MoveTo(squeezeCamera.transform, MOVE_TIME, null);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Soda
         /// </summary>
         public void FruitMixCamera(Action callBack, float timeScale)
         {
-            MoveTo(FruitMixPosition, MoveTime * timeScale, callBack);
+            MoveTo(FruitMixPosition, MOVE_TIME * timeScale, callBack);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Soda
         /// </summary>
         public void FruitMixTwoCamera(Action callBack)
         {
-            MoveTo(FruitMixTwoPosition, MoveTime, callBack);
+            MoveTo(FruitMixTwoPosition, MOVE_TIME, callBack);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Soda
         /// </summary>
         public void FruitMixToPourStageCamera(Action callBack)
         {
-            MoveTo(PourStagePosition, MoveTime, callBack);
+            MoveTo(PourStagePosition, MOVE_TIME, callBack);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Soda
         /// </summary>
         public void MoveToPutBoxIntoRobotCamera()
         {
-            MoveTo(PutBoxIntoRobotPosition, ShortMoveTime, null);
+            MoveTo(PutBoxIntoRobotPosition, SHORT_MOVE_TIME, null);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Soda
         /// </summary>
         public void MoveCameraToPutHatStage()
         {
-            MoveTo(PutHatStagePosition, ShortMoveTime, null);
+            MoveTo(PutHatStagePosition, SHORT_MOVE_TIME, null);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Soda
         /// </summary>
         public void PackBoxCameraStage()
         {
-            MoveTo(PackBoxPosition, ShortMoveTime, null);
+            MoveTo(PackBoxPosition, SHORT_MOVE_TIME, null);
         }
 
         /// <summary>

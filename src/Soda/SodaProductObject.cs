@@ -17,7 +17,7 @@ namespace Soda
         /// <summary>
         /// Number of layers that make a full bottle.
         /// </summary>
-        private const int LayerCount = 6;
+        private const int LAYER_COUNT = 6;
 
         /// <summary>
         /// Which bottle this prefab is; set on the prefab.
@@ -67,7 +67,7 @@ namespace Soda
             {
                 Singleton<BeverageManager>.Instance.EventSystem.SetActive(true);
                 _heightLayerIndex += 1;
-                if (_heightLayerIndex >= LayerCount)
+                if (_heightLayerIndex >= LAYER_COUNT)
                 {
                     DataCollection.SendCompleteBottleMixNun(_colors.Count);
                     CallBack();
