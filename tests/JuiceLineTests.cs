@@ -62,6 +62,7 @@ public class JuiceLineTests
         Color[] juice = { Orange, (Orange + Pepper) / 2f, Pepper };
         Assert.Equal(juice, _main.ColorList);
         Assert.Equal(rounds.SelectMany(r => r), _main.SodaFruitTypeList);
+        Assert.Equal(new[] { 2, 4, 6 }, _main.SodaFruitRoundEnd);
         Assert.Equal(3, _main.SodaSqueezeStage.CarManager.Index);
         for (int i = 0; i < 3; i++)
         {
@@ -145,7 +146,7 @@ public class JuiceLineTests
             Assert.Equal(0.18f, liquid.GetFloat("_high"), 3);
             Assert.Equal(juice[i / 2], liquid.GetColor("_Color6"));
             Assert.Equal(juice[i / 2], (Color)product.SodaData.SodaMaterial._Color1);
-            Assert.Equal(i < 2 ? new[] { SodaFruitType.橙子 } : i < 4 ? new[] { SodaFruitType.橙子, SodaFruitType.辣椒 } : new[] { SodaFruitType.辣椒 }, product.SodaData.SodaMixFruitList);
+            Assert.Equal(i < 2 ? new[] { SodaFruitType.橙子, SodaFruitType.辣椒 } : i < 4 ? new[] { SodaFruitType.辣椒 } : new[] { SodaFruitType.橙子 }, product.SodaData.SodaMixFruitList);
         }
         Assert.True(JuiceLineScene.Conveyor.ConveyorMaterial.mainTextureOffset.x > 0f);
         Assert.Contains(Analytics.Recorded, r => r.Name == DataCollectionConfig.完成灌装玻璃杯.GetEnumDescription());
@@ -193,12 +194,13 @@ public class JuiceLineTests
         Assert.NotNull(EventSystem.current);
     }
 
-    /// <summary>What the squeeze stage leaves: the juice camera on, three juices from six fruits.</summary>
+    /// <summary>What the squeeze stage leaves: the juice camera on, three juices from rounds of three, two and three fruits.</summary>
     private void AfterSqueeze(Color[] juice)
     {
         _main.SkinCameraControl.JuiceCamera.gameObject.SetActive(true);
         Array.Copy(juice, _main.ColorList, 3);
-        _main.SodaFruitTypeList.AddRange(new[] { SodaFruitType.橙子, SodaFruitType.橙子, SodaFruitType.橙子, SodaFruitType.辣椒, SodaFruitType.辣椒, SodaFruitType.辣椒 });
+        _main.SodaFruitTypeList.AddRange(new[] { SodaFruitType.橙子, SodaFruitType.辣椒, SodaFruitType.辣椒, SodaFruitType.辣椒, SodaFruitType.辣椒, SodaFruitType.橙子, SodaFruitType.橙子, SodaFruitType.橙子 });
+        _main.SodaFruitRoundEnd.AddRange(new[] { 3, 5, 8 });
     }
 
     /// <summary>The slot of the shown panel page holding the fruit (or bottle).</summary>

@@ -145,10 +145,12 @@ namespace Soda
 
         public void SetFruitMixType (int id)
         {
-            // Two fruits per colour: id 2 reads entries 4 and 5, so SodaFruitTypeList needs six
-            // entries for that id.
-            TargetObject.SetSodaFruitMix (SodaMainManager.Instance.SodaFruitTypeList [id * 2]);
-            TargetObject.SetSodaFruitMix (SodaMainManager.Instance.SodaFruitTypeList [id * 2 + 1]);
+            // Colour id is squeeze round id: its fruits run from the previous round's end to its own.
+            List<int> _roundEnd = SodaMainManager.Instance.SodaFruitRoundEnd;
+            for (int i = id == 0 ? 0 : _roundEnd [id - 1]; i < _roundEnd [id]; i++)
+            {
+                TargetObject.SetSodaFruitMix (SodaMainManager.Instance.SodaFruitTypeList [i]);
+            }
         }
 
         /// <summary>

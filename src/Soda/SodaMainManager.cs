@@ -15,6 +15,10 @@ namespace Soda
     {
         public GameObject EventSystem;
         public List<SodaFruitType> SodaFruitTypeList;
+        /// <summary>
+        /// The length of SodaFruitTypeList at the end of each squeeze round.
+        /// </summary>
+        public List<int> SodaFruitRoundEnd;
         [Tooltip("榨汁之前的摄像机")]
         public Camera MainCamera;
         public Camera Main3DCamera;

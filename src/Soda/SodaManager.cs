@@ -40,8 +40,8 @@ namespace Soda
         public void GeneratorFruit (SodaFruitType type)
         {
             // SodaFruit is indexed by the enum's value, so its order must follow SodaFruitType.
-            // Each fruit also goes into SodaFruitTypeList, which BeverageManager reads two per
-            // colour.
+            // Each fruit also goes into SodaFruitTypeList, which BeverageManager reads by squeeze
+            // round.
             GameObject _fruitObj = Utility.InstantiateGO (SodaFruit [(int)type],FruitMixNode.transform);
             Singleton<SodaSqueezeJuiceStage>.Instance.TargetObject = _fruitObj;
             Singleton<SodaSqueezeJuiceStage>.Instance.FruitType.Add (type);

@@ -163,6 +163,7 @@ namespace Soda {
             }
             yield return StartCoroutine (FruitMix.FruitMixProcess (JuiceEffectColor));
             if (ClickRobotTime % 3 == 0) {
+                Singleton<SodaMainManager>.Instance.SodaFruitRoundEnd.Add (Singleton<SodaMainManager>.Instance.SodaFruitTypeList.Count);
                 FruitType.Clear ();
                 FruitType = new List<SodaFruitType> ();
                 Singleton<SodaMainManager>.Instance.SodaManage.ClearFruitNode ();
