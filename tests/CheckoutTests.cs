@@ -106,7 +106,11 @@ public class CheckoutTests
         EngineLoop.Step(0.1f);
         _sell.StartSell();
         SodaFactorySellCharacter first = NextCustomer(null);
+        SceneKit.Collider(first.gameObject, new Vector3(0.6f, 0.6f, 0.6f)).center = new Vector3(0f, 1f, 0f);
+        int sold = 0;
+        _sell.SodaBox.SodaParents[0].GetComponentInChildren<SodaFactorySellSodaItem>().OnGetSodaSuccess += item => sold++;
         GiveSoda(0, first);
+        Assert.Equal(1, sold);
         Assert.True(InState(first.CharacterAnimator.CharacterAnimator, "喝汽水"));
         Assert.NotNull(first.CharacterSoda.SodaParent.GetComponentInChildren<SodaFactorySellSodaItem>());
         Assert.Equal(1, _sell.SodaBox.RemainSodaNumber);
@@ -211,5 +215,24 @@ public class CheckoutTests
         Assert.Equal(price.ToString(), register.PriceNumber.text);
         Assert.Equal(10 + price, PlayerStorageData.Coin);
         Assert.Equal((10 + price).ToString(), _ui.CoinNumber.text);
+    }
+
+    [Fact]
+    public void ATapOnAStackWhoseCoinsAreAllTakenCollectsNothing()
+    {
+        PlayerStorageData.Coin = 10;
+        EngineLoop.Step(0.1f);
+        int closed = 0;
+        SodaFactorySellCashRegister register = _sell.CashRegister;
+        register.SetGetCoinEndCallback(() => closed++);
+        register.Init();
+        register.SetPriceAndCreateCoin(4);
+        EngineLoop.Run(2f);
+        SodaFactorySellCoins pile = Object.FindObjectOfType<SodaFactorySellCoins>();
+        GameObject touched = pile.CoinGroups[0].Coins[0];
+        for (int i = 0; i < 5; i++) pile.CoinOnClick(touched);
+        EngineLoop.Run(3f);
+        Assert.Equal(1, closed);
+        Assert.Equal(14, PlayerStorageData.Coin);
     }
 }

@@ -501,6 +501,8 @@ public class ScrollerTests
             c.m_upArrow = up;
         });
         controls.OnInitialData(_content.gameObject);
+        controls.OnInitialData(_content.gameObject);
+        Assert.Equal(6, controls.OutList.Count);
         EngineLoop.Run(6f);
         Assert.Equal(0f, _content.anchoredPosition.y);
 

@@ -77,6 +77,21 @@ public class DataTests : IDisposable
         Assert.Equal(SodaBottleHatType.盖子2, made[5].BottleCap);
         Assert.Equal(SodaFruitType.橙子, made[5].SodaMixFruitList[0]);
         Assert.Equal(new Color(1f, 0.5f, 0f, 1f), (Color)made[5].SodaMaterial.Color);
+
+        // Saved data edited outside the game: no longer readable, or holding a type the game never saves.
+        PlayerPrefs.SetString("SodaStorageData", "edited");
+        Restart();
+        Assert.Equal(0, PlayerStorageData.CompleteGameTime);
+        var foreign = new MemoryStream();
+#pragma warning disable SYSLIB0011
+        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(foreign, new Dictionary<string, object> { ["CompleteGameTime"] = 3, ["Version"] = new Version(1, 2) });
+#pragma warning restore SYSLIB0011
+        PlayerPrefs.SetString("SodaStorageData", Convert.ToBase64String(foreign.ToArray()));
+        Restart();
+        Assert.Equal(0, PlayerStorageData.CompleteGameTime);
+        PlayerStorageData.CompleteGameTime = 2;
+        Restart();
+        Assert.Equal(2, PlayerStorageData.CompleteGameTime);
     }
 
     [Fact]

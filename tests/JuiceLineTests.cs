@@ -180,6 +180,21 @@ public class JuiceLineTests
         Assert.True(Badge(SodaFruitType.辣椒).LockUI.activeSelf);
     }
 
+    [Fact]
+    public void APanelItemGoesBackToWhereItRestsAfterAMissAndAfterADrop()
+    {
+        GameObject orange = Array.Find(Singleton<SolaSubManager>.Instance.SodaFruitMix, f => f.GetComponent<SolaUIBottleSelected>().fruitType == SodaFruitType.橙子);
+        Vector2 rest = new Vector2(0f, 12f);
+        ((RectTransform)orange.transform).anchoredPosition = rest;
+        StartSqueeze();
+        RectTransform item = (RectTransform)Item(SodaFruitType.橙子).GetComponentInChildren<SolaUIBottleSelected>().transform;
+        Drag(item.parent, new Vector2(700f, 900f));
+        Assert.Equal(rest, item.anchoredPosition);
+        Drag(item.parent, At("FruitMix"));
+        Assert.Single(_main.SodaSqueezeStage.FruitType);
+        Assert.Equal(rest, item.anchoredPosition);
+    }
+
     private static bool Near(Color a, Color b)
     {
         return Mathf.Abs(a.r - b.r) + Mathf.Abs(a.g - b.g) + Mathf.Abs(a.b - b.b) + Mathf.Abs(a.a - b.a) < 0.001f;

@@ -37,14 +37,15 @@ namespace Soda
         }
 
         /// <summary>
-        /// Needs Content to have at least ten children: 0-3 are visible, 4-9 form the pool. OutList
-        /// is not cleared, so calling this again adds duplicates.
+        /// Needs Content to have at least ten children: 0-3 are visible, 4-9 form the pool. Both
+        /// lists are rebuilt, so calling this again starts afresh.
         /// </summary>
         public void OnInitialData(GameObject Content)
         {
             isMoveState = false;
             m_rectTransform = Content.GetComponent<RectTransform>();
             InnerList.Clear();
+            OutList.Clear();
             m_originTransformY = DefaultY;
             for (int i = 0; i < 4; i++)
             {
@@ -67,9 +68,8 @@ namespace Soda
                 // the content tween reveals it.
                 element.anchoredPosition = InnerList[3].anchoredPosition - new Vector2(0, 128);
                 OutList.RemoveAt(0);
-                // Tweens 10 units short of a full card, while m_originTransformY still advances by
-                // a full 128.
-                m_rectTransform.DOAnchorPosY(m_originTransformY + 128 - 10, 0.2f).OnComplete(delegate
+                // Tweens a full card, as m_originTransformY advances by 128.
+                m_rectTransform.DOAnchorPosY(m_originTransformY + 128, 0.2f).OnComplete(delegate
                 {
                     // List bookkeeping runs only on tween completion; isMoveState blocks re-entry
                     // until then.

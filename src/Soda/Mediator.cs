@@ -138,7 +138,7 @@ namespace Soda
             }
             else
             {
-                IsBeginGuide = false;
+                IsBeginGuide = true;
                 GuideTime = 5;
             }
 

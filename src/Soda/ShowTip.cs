@@ -14,7 +14,7 @@ namespace Soda {
         /// </summary>
         public float waitTime = 5;
 
-        public void Start () {
+        public void OnEnable () {
             GNotify.GAME.Watch ("贴标签引导", this.ExitGuide);
 
     }

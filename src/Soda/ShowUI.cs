@@ -16,7 +16,9 @@ namespace Soda
         //显示
         public void OnEnable()
         {
-            // Rotates back and forth to z -20 and back forever. Each enable adds a new loop.
+            // Rotates back and forth to z -20 and back forever; the loop of an earlier enable is
+            // killed first so only one runs.
+            UI.rectTransform.DOKill();
             UI.rectTransform.DORotate(new Vector3(0, 0, -20), 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
         }
     }

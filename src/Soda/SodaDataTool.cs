@@ -1,6 +1,7 @@
   using UnityEngine;
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 
@@ -146,15 +147,53 @@ namespace Soda
 		{
 			if (!isDataLoaded) {
 				if (PlayerPrefs.HasKey ("SodaStorageData")) {
-					byte[] bytes = Convert.FromBase64String (PlayerPrefs.GetString ("SodaStorageData"));
-					var binaryFormatter = new BinaryFormatter ();
-					using (var memoryStream = new MemoryStream (bytes)) {
-						storageData = binaryFormatter.Deserialize (memoryStream) as Dictionary<string, object>;
+					// Saved data that was edited and can no longer be read starts over empty.
+					try {
+						byte[] bytes = Convert.FromBase64String (PlayerPrefs.GetString ("SodaStorageData"));
+						var binaryFormatter = new BinaryFormatter ();
+						binaryFormatter.Binder = new SavedTypesBinder ();
+						using (var memoryStream = new MemoryStream (bytes)) {
+							storageData = binaryFormatter.Deserialize (memoryStream) as Dictionary<string, object> ?? new Dictionary<string, object> ();
+						}
+					} catch (Exception) {
+						storageData = new Dictionary<string, object> ();
 					}
 				} else {
 					storageData = new Dictionary<string, object> ();
 				}
 				isDataLoaded = true;
+			}
+		}
+
+		/// <summary>
+		/// Lets the saved data bring back only the types that SodaDataTool stores: its dictionary,
+		/// the plain values of the Set methods and the game's saved soda data.
+		/// </summary>
+		private sealed class SavedTypesBinder : SerializationBinder
+		{
+			public override Type BindToType (string assemblyName, string typeName)
+			{
+				Type type = Type.GetType (typeName + ", " + assemblyName);
+				if (type == null || !IsSavedType (type)) {
+					throw new SerializationException ("Not a saved type: " + typeName);
+				}
+				return type;
+			}
+
+			private static bool IsSavedType (Type type)
+			{
+				if (type.IsArray) {
+					return IsSavedType (type.GetElementType ());
+				}
+				if (type.IsGenericType) {
+					Type definition = type.GetGenericTypeDefinition ();
+					bool stringComparer = typeof(EqualityComparer<string>).IsAssignableFrom (type) && type.Assembly == typeof(object).Assembly;
+					return (definition == typeof(Dictionary<,>) || definition == typeof(KeyValuePair<,>) || definition == typeof(List<>) || stringComparer)
+						&& Array.TrueForAll (type.GetGenericArguments (), IsSavedType);
+				}
+				return type.IsPrimitive || type == typeof(string) || type == typeof(object)
+					|| type == typeof(SodaConfigData) || type == typeof(SodaLiquidData) || type == typeof(SerializableV4)
+					|| (type.IsEnum && type.Assembly == typeof(SodaDataTool).Assembly);
 			}
 		}
 	}

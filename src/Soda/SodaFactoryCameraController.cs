@@ -76,7 +76,7 @@ namespace Soda
 				// become NaN.
 				durations [i] = distances [i] / totalDistance * douration;
 
-				if (i == 0) {
+				if (i == 0 && durations.Length > 1) {
 					TweenCamera (targetCameras[i], durations [i], 0);
 				} else if (i < durations.Length - 1) {
 					// Each leg waits for all the earlier legs, so the legs follow one another.

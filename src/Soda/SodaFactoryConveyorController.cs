@@ -75,6 +75,7 @@ namespace Soda
 
 		void OnDestroy()
 		{
+			Stop();
 			// The material is a shared asset, so the offset is reset on destroy to keep it from
 			// being saved changed.
 			ConveyorMaterial.mainTextureOffset = Vector2.zero;

@@ -137,6 +137,7 @@ namespace Soda
 
             _canPress = false;
             _pressCount = 0;
+            _pressControlAngle = 0;
 
             // -0.5 is the empty state of the flow shader; the valve tween later drives it up to
             // 0.6.

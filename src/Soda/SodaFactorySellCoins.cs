@@ -57,19 +57,21 @@ namespace Soda
         {
             if (_canClick)
             {
-                // The layer is changed before the target is swapped for the stack's top coin, so
-                // it is the touched object that moves to layer 0.
-                Utility.ChangeLayer(target, 0);
                 for (int i = 0; i < CoinGroups.Length; i++)
                 {
                     if (CoinGroups[i].IsContentCoin(target))
                     {
                         // A touch on any coin in a stack takes the top available coin instead;
-                        // this can give null when the stack is empty, and that null goes on to the
-                        // callback.
+                        // this gives null once every coin of the stack has been taken.
                         target = CoinGroups[i].GetTopCoin();
                     }
                 }
+                // A stack with no coin left to take has nothing to collect.
+                if (target == null)
+                    return;
+                // The layer is changed after the target is swapped for the stack's top coin, so
+                // it is the coin collected that moves to layer 0.
+                Utility.ChangeLayer(target, 0);
                 if (_clickCoinCallback != null)
                     _clickCoinCallback(target, true);
                 

@@ -97,8 +97,8 @@ namespace Soda
 				OnDragEnd(eventData);
 			}
 		
-			// RaycastAll tests every collider under the drop point, so one drop could reach more
-			// than one customer.
+			// RaycastAll tests every collider under the drop point; the first customer collider
+			// hit takes the bottle, and the drop ends there.
 			Ray ray = Camera.main.ScreenPointToRay(eventData.position);	
 
 			RaycastHit[] hits = Physics.RaycastAll(ray);
@@ -128,6 +128,7 @@ namespace Soda
 					{
 						OnGetSodaSuccess(this);
 					}
+					break;
 
 
 				}

@@ -62,8 +62,8 @@ namespace Soda
             Ray ray = Singleton<SodaFactoryCameraController>.Instance.MainCamera.ScreenPointToRay(eventData.position);
             RaycastHit[] raycasthits = Physics.RaycastAll(ray);
             bool flag = false;
-            // This loop does not break, so several "Respawn" hits on one ray would fire the
-            // success callback and sound more than once.
+            // The first "Respawn" hit on the ray takes the lemon, so the success callback and
+            // sound fire once.
             foreach (RaycastHit hitInfo in raycasthits)
             {
                 if (hitInfo.transform.tag == "Respawn")
@@ -80,6 +80,7 @@ namespace Soda
                     }
                     flag = true;
                     SoundPlayManager.PlayEffectSound(SodaEffectSounds.柠檬放入);
+                    break;
                 }
             }
             if (!flag)

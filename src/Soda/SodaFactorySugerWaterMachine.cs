@@ -161,6 +161,7 @@ namespace Soda
 			// The idle hint pulses a random cube that has not been added yet.
 			_tipAction = TipDragSuger;
             _clickButtonCount = 0;
+            _totalPressTime = 0;
         }
 
 
@@ -215,8 +216,8 @@ namespace Soda
         }
 
 		/// <summary>
-		/// The cube spawned in the pot is a new instance, so removing it from _unaddSugers leaves
-		/// that list unchanged.
+		/// The cube dragged in was hidden just before this call, so hidden cubes leave
+		/// _unaddSugers and the hint pulses only cubes still on the tray.
 		/// </summary>
 		private void AddSuger()
 		{
@@ -226,7 +227,7 @@ namespace Soda
 			}
 		    SodaFactorySugerWaterIngredientSuger suger = Singleton<SodaFactoryPotController>.Instance.AddIngredient(SugerPrefab).GetComponent<SodaFactorySugerWaterIngredientSuger>();
 			_addedSugers.Add(suger);
-			_unaddSugers.Remove(suger.gameObject);
+			_unaddSugers.RemoveAll(unadded => !unadded.activeSelf);
 			// Five cubes finish the drag phase: dragging stops, the camera moves and the tray
 			// retracts.
 			if (_addedSugers.Count >= 5)

@@ -67,8 +67,8 @@ namespace Soda {
         private void OnEndDrag(PointerEventData eventData) {
             //扔入玻璃杯
             Ray ray = Singleton<SodaFactoryCameraController>.Instance.MainCamera.ScreenPointToRay(eventData.position);
-            // RaycastAll is used so the glass can still be found behind other colliders. If
-            // several hits carry the tag, the success steps run once for each of them.
+            // RaycastAll is used so the glass can still be found behind other colliders. The
+            // first hit that carries the tag takes the lump, once.
             RaycastHit[] hits = Physics.RaycastAll(ray);
             bool result = false;
             for (int i = 0; i < hits.Length; i++) {
@@ -90,6 +90,7 @@ namespace Soda {
                     result = true;
 
                     SoundPlayManager.PlayEffectSound(SodaEffectSounds.糖块掉落);
+                    break;
                 }
             }
 

@@ -260,8 +260,9 @@ namespace Soda
             {
                 SliderControlEnd.Invoke(eventData);
             }
-            // Returns before the drop is handled, so isDragTarget and isDrag keep their values.
-            if (SolaSubManager.monney < bottle.money)
+            // An item that is neither affordable nor bought never began an item drag, so there is
+            // no drop to handle.
+            if (SolaSubManager.monney < bottle.money && !bottle.HasPurchase())
             {
                 return;
             }

@@ -82,7 +82,7 @@ namespace Soda
             this.ShowOrHideLockItem();
             SolaSubManager.Instance.BlockPlane.SetActive(true);
             base.gameObject.SetActive(false);
-            this.BottleRectTransform.anchoredPosition = Vector2.zero;
+            this.BottleRectTransform.anchoredPosition = this.OriginRectPosition;
             base.gameObject.SetActive(true);
             if (SodaMainManager.Instance.CurrentSodaStage == SodaStage.榨汁阶段)
             {
@@ -97,7 +97,7 @@ namespace Soda
         public void ReturnToUI()
         {
             this.ShowOrHideLockItem();
-            this.BottleRectTransform.DOAnchorPos(Vector2.zero, 0.2f, false).SetEase(Ease.Linear).OnComplete(delegate
+            this.BottleRectTransform.DOAnchorPos(this.OriginRectPosition, 0.2f, false).SetEase(Ease.Linear).OnComplete(delegate
             {
                 SolaSubManager.Instance.IsDragStage = false;
             });

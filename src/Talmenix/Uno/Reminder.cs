@@ -31,8 +31,9 @@ namespace Talmenix.Uno
         public void Suppress() {
 
             targetObj.SetActive(false);
-            // Hides the hint and restarts the wait from ActivateDelay without changing _started.
-            _currentTime = ActivateDelay;
+            // Hides the hint and restarts the wait from ActivateDelay without changing _started;
+            // the same small offset as StartReminder keeps a zero delay counting down.
+            _currentTime = ActivateDelay + 0.001f;
         }
 
         void Update() {
