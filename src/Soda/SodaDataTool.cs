@@ -166,8 +166,8 @@ namespace Soda
 		}
 
 		/// <summary>
-		/// Lets the saved data bring back only the types that SodaDataTool stores: its dictionary,
-		/// the plain values of the Set methods and the game's saved soda data.
+		/// Lets the saved data bring back only the types that SodaDataTool stores: its dictionary
+		/// and the game's saved soda data (plain values and byte arrays are not bound by type).
 		/// </summary>
 		private sealed class SavedTypesBinder : SerializationBinder
 		{
@@ -182,16 +182,13 @@ namespace Soda
 
 			private static bool IsSavedType (Type type)
 			{
-				if (type.IsArray) {
-					return IsSavedType (type.GetElementType ());
-				}
 				if (type.IsGenericType) {
 					Type definition = type.GetGenericTypeDefinition ();
 					bool stringComparer = typeof(EqualityComparer<string>).IsAssignableFrom (type) && type.Assembly == typeof(object).Assembly;
 					return (definition == typeof(Dictionary<,>) || definition == typeof(KeyValuePair<,>) || definition == typeof(List<>) || stringComparer)
 						&& Array.TrueForAll (type.GetGenericArguments (), IsSavedType);
 				}
-				return type.IsPrimitive || type == typeof(string) || type == typeof(object)
+				return type == typeof(string) || type == typeof(object)
 					|| type == typeof(SodaConfigData) || type == typeof(SodaLiquidData) || type == typeof(SerializableV4)
 					|| (type.IsEnum && type.Assembly == typeof(SodaDataTool).Assembly);
 			}
