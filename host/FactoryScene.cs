@@ -1,4 +1,3 @@
-// F2 may use: FactoryScene.Pot and FactoryScene.CameraController (set by Build); the pot's trip to a station ends at FactoryStations.PotStop(station).
 using Soda;
 using UnityEngine;
 using static Host.SceneKit;

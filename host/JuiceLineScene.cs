@@ -1,6 +1,3 @@
-// For PackingScene: JuiceLineScene.Line (the juice line's node), Canvas, Prefabs (inactive templates),
-// SidePanel (SolaSubManager), Cameras (SkinCamera with its markers), SodaManage, Conveyor, Beverage,
-// and Rect/Panel/PanelItem to build more side-panel pages; set after Build.
 using System;
 using System.Collections.Generic;
 using Soda;
