@@ -70,7 +70,7 @@ namespace Soda
         }
         public void OneBegin (PointerEventData data)
         {
-            Utility.ChangeLayer (gameObject,9);
+            Utility.ChangeLayer (gameObject,ProjectLayers.DragObject);
         }
 
         private void OnEndDrag (PointerEventData eventData)
@@ -92,7 +92,7 @@ namespace Soda
                         transform.DOMove (Singleton<SodaPackBoxStage>.Instance.GetPosition, 0.1f).OnComplete (delegate 
                             {
                                 CommonData.SodaData.Add (gameObject.GetComponent<SodaProductObject>().SodaData);
-                                Utility.ChangeLayer (gameObject, 0);
+                                Utility.ChangeLayer (gameObject, ProjectLayers.Default);
                                 IdCallBack (Id);
                                 IsDragOver = true;
                                 // Parented to the slot GetPosition just stored, and the collider
@@ -127,7 +127,7 @@ namespace Soda
             transform.DOKill (false);
             transform.localPosition = originalPosition;
             transform.localScale = originalScale;
-            Utility.ChangeLayer (gameObject, 0);
+            Utility.ChangeLayer (gameObject, ProjectLayers.Default);
             canDrag = true;
         }
     }

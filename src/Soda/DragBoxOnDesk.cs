@@ -38,7 +38,7 @@ namespace Soda
             Singleton<InstallationBoxManager>.Instance.OpenRobotHand(true);
             GNotify.GAME.Send("水桶引导箭头", "Guide", null);
             // Layer 9 is used while dragging; it goes back to 0 on drop or reset.
-            Utility.ChangeLayer(gameObject, 9);
+            Utility.ChangeLayer(gameObject, ProjectLayers.DragObject);
             if (this.DragBegin != null) this.DragBegin();
         }
 
@@ -59,7 +59,7 @@ namespace Soda
                         canDrag = false;
                         transform.DOMove(EndPosition.position, 0.1f).OnComplete(() =>
                         {
-                            Utility.ChangeLayer(gameObject, 0);
+                            Utility.ChangeLayer(gameObject, ProjectLayers.Default);
                             StartCoroutine(CallBack);
                             enabled = false;
                         });
@@ -105,7 +105,7 @@ namespace Soda
             transform.DOKill();
             transform.localPosition = originalPosition;
             transform.localScale = originalScale;
-            Utility.ChangeLayer(gameObject, 0);
+            Utility.ChangeLayer(gameObject, ProjectLayers.Default);
             canDrag = true;
         }
     }

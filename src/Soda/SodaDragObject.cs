@@ -86,7 +86,7 @@ namespace Soda
 				// Stops any running return tween first, so it cannot fight the grow tween.
 				base.transform.DOKill(false);
 				base.transform.DOScale(this._originalScale * this.ScaleSize, 0.5f);
-				Utility.ChangeLayer(base.gameObject, 9);
+				Utility.ChangeLayer(base.gameObject, ProjectLayers.DragObject);
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace Soda
 				base.transform.DOScale(this._originalScale, 0.5f);
 				base.transform.DOLocalMove(this._originalPosition, 0.5f, false).OnComplete(delegate()
 				{
-					Utility.ChangeLayer(base.gameObject, 8);
+					Utility.ChangeLayer(base.gameObject, ProjectLayers.EventTrigger);
 				});
 				this._isDown = false;
 			}
@@ -139,7 +139,7 @@ namespace Soda
 			base.transform.DOScale(this._originalScale, 0.5f);
 			base.transform.DOLocalMove(this._originalPosition, 0.5f, false).OnComplete(delegate()
 			{
-				Utility.ChangeLayer(base.gameObject, 8);
+				Utility.ChangeLayer(base.gameObject, ProjectLayers.EventTrigger);
 			});
 		}
 

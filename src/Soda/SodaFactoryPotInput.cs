@@ -36,7 +36,7 @@ namespace Soda {
 
             // Only layer 11 is hit. A miss leaves _hitInfo from the previous frame unless it gets
             // overwritten.
-            Physics.Raycast(ray, out _hitInfo, Mathf.Infinity, 1 << 11);
+            Physics.Raycast(ray, out _hitInfo, Mathf.Infinity, 1 << ProjectLayers.DynamicWaterPlaneCollider);
 
             //碰撞检测
             if (UnityEngine.GUIUtility.hotControl == 0) {

@@ -71,7 +71,7 @@ namespace Soda
                     return;
                 // The layer is changed after the target is swapped for the stack's top coin, so
                 // it is the coin collected that moves to layer 0.
-                Utility.ChangeLayer(target, 0);
+                Utility.ChangeLayer(target, ProjectLayers.Default);
                 if (_clickCoinCallback != null)
                     _clickCoinCallback(target, true);
                 
@@ -86,7 +86,7 @@ namespace Soda
             {
                 if (Coins[i].activeSelf)
                 {
-                    Utility.ChangeLayer(Coins[i], 0);
+                    Utility.ChangeLayer(Coins[i], ProjectLayers.Default);
                     if (_clickCoinCallback != null)
                         _clickCoinCallback(Coins[i], false);
                 }

@@ -112,7 +112,7 @@ namespace Soda
 					// customer takes the bottle.
 					transform.DOKill();
 					transform.localScale = _originalScale;
-					Utility.ChangeLayer(gameObject,0);
+					Utility.ChangeLayer(gameObject,ProjectLayers.Default);
 					// Passes true to PlayDrink when the mix contains this fruit type, so the
 					// customer reacts to it differently.
 					if (_fruits.Contains(SodaFruitType.辣椒))

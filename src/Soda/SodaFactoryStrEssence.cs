@@ -84,7 +84,7 @@ namespace Soda
             {
                 // A collider tagged "Respawn" marks the drop target. The first hit starts one pour
                 // and returns, so the failure path below is skipped.
-                if (hitInfo.transform.tag == "Respawn")
+                if (hitInfo.transform.tag == ProjectTags.Pot)
                 {
                     // Existing tweens, such as the hint scale, are killed so they do not fight the
                     // pour placement.
@@ -139,7 +139,7 @@ namespace Soda
             yield return new WaitForSeconds(0.6f);
             // The object moves to layer 8 before it is hidden and reset to its original local
             // position.
-            Utility.ChangeLayer(gameObject,8);
+            Utility.ChangeLayer(gameObject,ProjectLayers.EventTrigger);
             if (OnDragEssenceEnd!=null)
             {
                 OnDragEssenceEnd(transform);

@@ -66,7 +66,7 @@ namespace Soda
             // sound fire once.
             foreach (RaycastHit hitInfo in raycasthits)
             {
-                if (hitInfo.transform.tag == "Respawn")
+                if (hitInfo.transform.tag == ProjectTags.Pot)
                 {
                     transform.DOKill();
                     // Scale and position are reset before hiding so the lemon reappears at its

@@ -76,7 +76,7 @@ namespace Soda
             {
                 // The first "Respawn" hit starts the pour and returns, so the null end callback
                 // runs only on a miss.
-                if (hitInfo.transform.tag == "Respawn")
+                if (hitInfo.transform.tag == ProjectTags.Pot)
                 {
                     transform.DOKill();
                     // 把材料放入
@@ -125,7 +125,7 @@ namespace Soda
             // 播放倒完
             SweetenerAnimator.SetTrigger("PourEnd");
             yield return new WaitForSeconds(0.5f);
-            Utility.ChangeLayer(gameObject, 8);
+            Utility.ChangeLayer(gameObject, ProjectLayers.EventTrigger);
             if (OnDragSweetenerEnd != null)
             {
                 OnDragSweetenerEnd(transform);

@@ -72,7 +72,7 @@ namespace Soda {
             RaycastHit[] hits = Physics.RaycastAll(ray);
             bool result = false;
             for (int i = 0; i < hits.Length; i++) {
-                if (hits[i].transform.tag == "Respawn") {
+                if (hits[i].transform.tag == ProjectTags.Pot) {
                     //开启动画
                     transform.DOKill(false);
                     transform.localScale = Vector3.one;
@@ -80,7 +80,7 @@ namespace Soda {
                     // be shown again later.
                     transform.localPosition = _originalPosition;
 
-                    Utility.ChangeLayer(gameObject, 8);
+                    Utility.ChangeLayer(gameObject, ProjectLayers.EventTrigger);
                     gameObject.gameObject.SetActive(false);
 
                     if (OnAddSugerSuccess != null) {
