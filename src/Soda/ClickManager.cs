@@ -62,7 +62,7 @@ namespace Soda
 
         public void ShowEffect()
         {
-            if (!PlayerStorageData.GetHasGuide("按钮引导"))
+            if (!PlayerStorageData.GetHasGuide(SodaCommon.ButtonGuide))
             {
                 AllEffect.SetActive(true);
             }
@@ -74,10 +74,10 @@ namespace Soda
         public void ClickDownCallBack(int id)
         {
             CloseAllClickEffect();
-            if (!PlayerStorageData.GetHasGuide("按钮引导"))
+            if (!PlayerStorageData.GetHasGuide(SodaCommon.ButtonGuide))
             {
                 AllEffect.SetActive(false);
-                PlayerStorageData.SetGuideKey("按钮引导");
+                PlayerStorageData.SetGuideKey(SodaCommon.ButtonGuide);
             }
 
             SoundPlayManager.PlayLoopEffectSound(SodaEffectSounds.饮料流出);
@@ -123,7 +123,7 @@ namespace Soda
         /// </summary>
         public void ShoweGuideEffect()
         {
-            if (!PlayerStorageData.GetHasGuide("子按钮引导"))
+            if (!PlayerStorageData.GetHasGuide(SodaCommon.ButtonChildGuide))
             {
                 if (RemainCanBeClcik.Count <= 2)
                 {
@@ -146,7 +146,7 @@ namespace Soda
 
         public void ShoweOneButtonGuideEffect()
         {
-            if (!PlayerStorageData.GetHasGuide("一个按钮引导"))
+            if (!PlayerStorageData.GetHasGuide(SodaCommon.OneButtonChildGuide))
             {
                 if (RemainCanBeClcik.Count <= 1)
                 {
@@ -164,7 +164,7 @@ namespace Soda
         /// </summary>
         public void CloseAllClickEffect(bool isNoNeedKey = false)
         {
-            if (!PlayerStorageData.GetHasGuide("子按钮引导"))
+            if (!PlayerStorageData.GetHasGuide(SodaCommon.ButtonChildGuide))
             {
                 for (var i = 0; i < ClickBottleList.Length; i++)
                 {
@@ -254,7 +254,7 @@ namespace Soda
                 Singleton<BeverageManager>.Instance.LiquidEffect.SetActive(false);
                 Singleton<BeverageManager>.Instance.PlayRobotPourAction();
             }
-            if (IsGuideTrigger && !PlayerStorageData.GetHasGuide("子按钮引导"))
+            if (IsGuideTrigger && !PlayerStorageData.GetHasGuide(SodaCommon.ButtonChildGuide))
             {
                 ShoweGuideEffect();
             }
@@ -296,7 +296,7 @@ namespace Soda
             }
             if (RemainCanBeClcik.Count <= 0)
             {
-                PlayerStorageData.SetGuideKey("子按钮引导");
+                PlayerStorageData.SetGuideKey(SodaCommon.ButtonChildGuide);
             }
         }
 

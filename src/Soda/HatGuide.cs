@@ -29,12 +29,12 @@ namespace Soda
 
         public void SetKeyValue()
         {
-            PlayerStorageData.SetGuideKey("瓶盖");
+            PlayerStorageData.SetGuideKey(SodaCommon.HatGuide);
         }
 
         public bool BeginGuide()
         {
-            if (!PlayerStorageData.GetHasGuide("瓶盖"))
+            if (!PlayerStorageData.GetHasGuide(SodaCommon.HatGuide))
             {
                 EffectNode.SetActive(true);
                 return true;

@@ -31,7 +31,7 @@ namespace Soda
 
         public void ShowPutCansHatGuide()
         {
-            if (!PlayerStorageData.GetHasGuide("灌溉"))
+            if (!PlayerStorageData.GetHasGuide(SodaCommon.GuanGaiGuide))
             {
                 FirstGuideEffect.SetActive(false);
                 // TotalGuideNum must stay below GuidePosition.Length; it grows by one per placed

@@ -30,7 +30,7 @@ namespace Soda {
 		public float WaitForGuide = 5;
 
         protected void Start () {
-            if(PlayerStorageData.GetHasGuide("贴标") == false)
+            if(PlayerStorageData.GetHasGuide(SodaCommon.StickTagGuide) == false)
             {
                
                   Singleton<GuideControl>.Instance.SliderRightGuide.SetActive (true);
@@ -68,7 +68,7 @@ namespace Soda {
 		}
 
 		public IEnumerator WaitToPutRight () {
-			PlayerStorageData.SetGuideKey ("贴标");
+			PlayerStorageData.SetGuideKey (SodaCommon.StickTagGuide);
 
 			TurnRight = true;
 			Number1 = 0;

@@ -55,8 +55,8 @@ namespace Soda {
             }
         }
         public bool ShowFirstEnterGuide () {
-            if (PlayerStorageData.GetHasGuide ("榨汁") == false) {
-                PlayerStorageData.SetGuideKey ("榨汁");
+            if (PlayerStorageData.GetHasGuide (SodaCommon.ZhaZhiGuide) == false) {
+                PlayerStorageData.SetGuideKey (SodaCommon.ZhaZhiGuide);
                 Singleton<GuideControl>.Instance.SqueezeGuide.SetActive (true);
                 return true;
             }

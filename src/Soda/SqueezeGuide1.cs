@@ -7,12 +7,12 @@ namespace Soda {
         public int GuideClickNum;
 
         public void ShowGuide (bool IsShow) {
-            if (PlayerStorageData.GetHasGuide ("榨汁次数引导") == false) {
+            if (PlayerStorageData.GetHasGuide (SodaCommon.ZhaZhiGuide1) == false) {
                 if (IsShow == true) {
                     GuideClickNum++;
                 } else {
                     if (GuideClickNum >= 3) {
-                        PlayerStorageData.SetGuideKey ("榨汁次数引导");
+                        PlayerStorageData.SetGuideKey (SodaCommon.ZhaZhiGuide1);
                     }
                 }
 

@@ -12,9 +12,9 @@ namespace Soda
         protected override void Start()
         {
             base.Start();
-            this.NameList.Add("金币");
-            this.NameList.Add("返回按钮");
-            this.NameList.Add("打钩按钮");
+            this.NameList.Add(SodaCommon.MoneyUI);
+            this.NameList.Add(SodaCommon.Return);
+            this.NameList.Add(SodaCommon.RightUI);
         }
 
         protected override void Update()

@@ -14,8 +14,8 @@ namespace Soda
         protected override void Start()
         {
             base.Start();
-            this.NameList.Add("金币");
-            this.NameList.Add("返回按钮");
+            this.NameList.Add(SodaCommon.MoneyUI);
+            this.NameList.Add(SodaCommon.Return);
         }
 
         protected override void Update()
