@@ -8,9 +8,7 @@ public class DataFiles : IData
     /// a valid file name.
     /// </summary>
     private string GetDataSavePathForKey(string _key){
-        string saveFilePathAddress = _key + ".txt";
-        string dataSavePath = Path.Combine(Application.persistentDataPath, saveFilePathAddress);
-        return dataSavePath;
+        return Path.Combine(Application.persistentDataPath, _key + ".txt");
     }
 
     public bool HasKey(string key)

@@ -151,8 +151,7 @@ namespace Soda
         }
         private Vector2 CalculateOffset(Vector2 delta)
         {
-            Vector2 offset = Vector2.zero;
-            return offset;
+            return Vector2.zero;
         }
     }
 }

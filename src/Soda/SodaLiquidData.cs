@@ -54,21 +54,21 @@ namespace Soda
 			this.High = material.GetFloat ("_high");
 			this.Scale = material.GetFloat ("_Scale");
 			this.Amplitude = material.GetFloat ("_amplitude");
-			this.Color = (SerializableV4)material.GetColor ("_Color");
+			this.Color = material.GetColor ("_Color");
 			this.Intensity = material.GetFloat ("_Intensity");
 			this.Speed = material.GetFloat ("_Speed");
 			this.Fresnel = material.GetFloat ("_Fresnel");
-			this.FresnelColor = (SerializableV4)material.GetColor ("_FresnelColor");
+			this.FresnelColor = material.GetColor ("_FresnelColor");
 
 			this.Remap1_oMax = material.GetFloat ("_remap1_oMax");
 			this.Remap2_oMax = material.GetFloat ("_remap2_oMax");
 
-			this._Color1 = (SerializableV4)material.GetColor ("_Color1");
-			this._Color2 = (SerializableV4)material.GetColor ("_Color2");
-			this._Color3 = (SerializableV4)material.GetColor ("_Color3");
-			this._Color4 = (SerializableV4)material.GetColor ("_Color4");
-			this._Color5 = (SerializableV4)material.GetColor ("_Color5");
-			this._Color6 = (SerializableV4)material.GetColor ("_Color6");
+			this._Color1 = material.GetColor ("_Color1");
+			this._Color2 = material.GetColor ("_Color2");
+			this._Color3 = material.GetColor ("_Color3");
+			this._Color4 = material.GetColor ("_Color4");
+			this._Color5 = material.GetColor ("_Color5");
+			this._Color6 = material.GetColor ("_Color6");
 		}
 
 		public Material SetMaterial(Material material)

@@ -28,7 +28,7 @@ namespace Soda
 			this.InitMachine();
 			this._isTweeningCamera = true;
 			// Starting a machine always restarts from the first camera point.
-			Singleton<SodaFactoryCameraController>.Instance.TweenCamera(this.CameraPoints[this._currentCameraPointIndex], new Action(this.TweenCameraEnd));
+			Singleton<SodaFactoryCameraController>.Instance.TweenCamera(this.CameraPoints[this._currentCameraPointIndex], this.TweenCameraEnd);
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace Soda
 		public void TweenCameraToNextPosition()
 		{
 			this._currentCameraPointIndex++;
-			Singleton<SodaFactoryCameraController>.Instance.TweenCamera(this.CameraPoints[this._currentCameraPointIndex], new Action(this.TweenCameraEnd));
+			Singleton<SodaFactoryCameraController>.Instance.TweenCamera(this.CameraPoints[this._currentCameraPointIndex], this.TweenCameraEnd);
 		}
 
 		public virtual void StopMachine()
@@ -75,7 +75,7 @@ namespace Soda
 			{
 				for (;;)
 				{
-					yield return new WaitForSeconds(5f);
+					yield return new WaitForSeconds(this._tipIntervalTime);
 					this._tipAction();
 				}
 			}

@@ -12,7 +12,7 @@ namespace Soda
     {
         public void Start()
         {
-            GNotify.GAME.Watch("刷新", new System.Action(RefreshUI), false);
+            GNotify.GAME.Watch("刷新", RefreshUI, false);
         }
 
         /// <summary>

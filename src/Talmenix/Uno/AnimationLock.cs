@@ -46,7 +46,7 @@ namespace Talmenix.Uno
         void Start () {
             // Start overwrites any pose the setters captured before it ran.
             _rotation = transform.rotation;
-            _position = transform.position; ;
+            _position = transform.position;
         }
 
         /// <summary>

@@ -18,9 +18,8 @@ namespace Talmenix.Uno
                 // _instance.
                 if (_instance == null)
                 {
-                    var type = typeof(T);
-                    var npc = new GameObject(type.Name + "(LazyMonoSingleton)");
-                    var tmpCom = npc.AddComponent<T>();
+                    var singletonObject = new GameObject(typeof(T).Name + "(LazyMonoSingleton)");
+                    singletonObject.AddComponent<T>();
                 }
                 return _instance;
             }
