@@ -144,7 +144,7 @@ namespace Soda {
             Color color4 = LiquidRenderer.material.GetColor("_Color4");
             Color color6 = LiquidRenderer.material.GetColor("_Color6");
 
-            float _totalAngle = 0;
+            float totalAngle = 0;
             StirObject.Init(Singleton<SodaFactoryCameraController>.Instance.MainCamera.WorldToScreenPoint(StirObject.transform.position), () => {
                 StirWaterEffect.Play(0f);
             }, (delta) => {
@@ -159,7 +159,7 @@ namespace Soda {
                     stirDelta = 2.56f;
                 }
 
-                _totalAngle += Mathf.Abs(delta);
+                totalAngle += Mathf.Abs(delta);
                 StirEffect.material.SetFloat("_BumpScale", stirDelta);
                 StirObject.transform.Rotate(new Vector3(0, -delta, 0));
 
@@ -171,12 +171,12 @@ namespace Soda {
                 }
 
                 //颜色
-                LiquidRenderer.material.SetColor("_Color", Color.Lerp(color, _targetTweenColor, _totalAngle / targetAngle));
-                LiquidRenderer.material.SetColor("_Color1", Color.Lerp(color1, _targetTweenColor, _totalAngle / targetAngle));
-                LiquidRenderer.material.SetColor("_Color2", Color.Lerp(color2, _targetTweenColor, _totalAngle / targetAngle));
-                LiquidRenderer.material.SetColor("_Color3", Color.Lerp(color3, _targetTweenColor, _totalAngle / targetAngle));
-                LiquidRenderer.material.SetColor("_Color4", Color.Lerp(color4, _targetTweenColor, _totalAngle / targetAngle));
-                LiquidRenderer.material.SetColor("_Color6", Color.Lerp(color6, _targetTweenColor, _totalAngle / targetAngle));
+                LiquidRenderer.material.SetColor("_Color", Color.Lerp(color, _targetTweenColor, totalAngle / targetAngle));
+                LiquidRenderer.material.SetColor("_Color1", Color.Lerp(color1, _targetTweenColor, totalAngle / targetAngle));
+                LiquidRenderer.material.SetColor("_Color2", Color.Lerp(color2, _targetTweenColor, totalAngle / targetAngle));
+                LiquidRenderer.material.SetColor("_Color3", Color.Lerp(color3, _targetTweenColor, totalAngle / targetAngle));
+                LiquidRenderer.material.SetColor("_Color4", Color.Lerp(color4, _targetTweenColor, totalAngle / targetAngle));
+                LiquidRenderer.material.SetColor("_Color6", Color.Lerp(color6, _targetTweenColor, totalAngle / targetAngle));
             }, () => {
                 if (stirend != null) {
                     stirend();

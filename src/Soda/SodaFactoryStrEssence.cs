@@ -78,7 +78,7 @@ namespace Soda
             // when other objects sit in front of it.
             Ray ray = Singleton<SodaFactoryCameraController>.Instance.MainCamera.ScreenPointToRay(eventData.position);
             RaycastHit[] raycasthits = Physics.RaycastAll(ray);
-            bool flag = false;
+            bool added = false;
 
             foreach (RaycastHit hitInfo in raycasthits)
             {
@@ -97,8 +97,8 @@ namespace Soda
                     return;
                 }
             }
-            // flag is never set true in this method, so a miss always restores the shadow.
-            if (!flag)
+            // added is never set true in this method, so a miss always restores the shadow.
+            if (!added)
             {
                 ShadowObject.gameObject.SetActive(true);
             }

@@ -61,7 +61,7 @@ namespace Soda
         {
             Ray ray = Singleton<SodaFactoryCameraController>.Instance.MainCamera.ScreenPointToRay(eventData.position);
             RaycastHit[] raycasthits = Physics.RaycastAll(ray);
-            bool flag = false;
+            bool added = false;
             // The first "Respawn" hit on the ray takes the lemon, so the success callback and
             // sound fire once.
             foreach (RaycastHit hitInfo in raycasthits)
@@ -78,12 +78,12 @@ namespace Soda
                     {
                         OnAddLemonSuccess(SeasoningType);
                     }
-                    flag = true;
+                    added = true;
                     SoundPlayManager.PlayEffectSound(SodaEffectSounds.柠檬放入);
                     break;
                 }
             }
-            if (!flag)
+            if (!added)
             {
                 ShadowObject.gameObject.SetActive(true);
             }

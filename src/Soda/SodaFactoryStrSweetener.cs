@@ -71,7 +71,7 @@ namespace Soda
         {
             Ray ray = Singleton<SodaFactoryCameraController>.Instance.MainCamera.ScreenPointToRay(eventData.position);
             RaycastHit[] raycasthits = Physics.RaycastAll(ray);
-            bool flag = false;
+            bool added = false;
             foreach (RaycastHit hitInfo in raycasthits)
             {
                 // The first "Respawn" hit starts the pour and returns, so the null end callback
@@ -88,8 +88,8 @@ namespace Soda
                     return;
                 }
             }
-            // flag is never set true here, so any miss re-shows the shadow.
-            if (!flag)
+            // added is never set true here, so any miss re-shows the shadow.
+            if (!added)
             {
                 ShadowObject.gameObject.SetActive(true);
             }

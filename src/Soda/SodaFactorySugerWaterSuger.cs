@@ -70,7 +70,7 @@ namespace Soda {
             // RaycastAll is used so the glass can still be found behind other colliders. The
             // first hit that carries the tag takes the lump, once.
             RaycastHit[] hits = Physics.RaycastAll(ray);
-            bool result = false;
+            bool added = false;
             for (int i = 0; i < hits.Length; i++) {
                 if (hits[i].transform.tag == ProjectTags.Pot) {
                     //开启动画
@@ -81,13 +81,13 @@ namespace Soda {
                     transform.localPosition = _originalPosition;
 
                     Utility.ChangeLayer(gameObject, ProjectLayers.EventTrigger);
-                    gameObject.gameObject.SetActive(false);
+                    gameObject.SetActive(false);
 
                     if (OnAddSugerSuccess != null) {
                         OnAddSugerSuccess();
                     }
 
-                    result = true;
+                    added = true;
 
                     SoundPlayManager.PlayEffectSound(SodaEffectSounds.糖块掉落);
                     break;
@@ -97,7 +97,7 @@ namespace Soda {
             SugerClasticEffect.gameObject.SetActive(false);
 
             // The shadow comes back only when the lump missed the glass and stays visible.
-            if (!result) {
+            if (!added) {
                 ShadowObject.SetActive(true);
             }
 

@@ -56,8 +56,8 @@ namespace Soda {
         /// Only the current scoop may accept presses, so the child cannot skip ahead to another
         /// scoop.
         /// </summary>
-        public void SetCanPress(bool canDrag) {
-            if (canDrag) {
+        public void SetCanPress(bool canPress) {
+            if (canPress) {
                 Bailers[_bailerIndex].SetCanPress(true);
 
                 //其他的勺子不可按

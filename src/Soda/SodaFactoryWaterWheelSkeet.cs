@@ -19,7 +19,7 @@ namespace Soda {
         /// pouring.
         /// </summary>
         private float NEED_PRESS_TIME = 2f;
-        private int MAX_CLICK_TIME = 2;
+        private int MAX_CLICK_COUNT = 2;
 
         private System.Action _recoverTheBailerCallback;
         private bool _canPress;
@@ -27,7 +27,7 @@ namespace Soda {
         private float _totalPressTime;
         private Tweener _waterTweener;
         private float _pressStartTime;
-        private int _currentClickTime;
+        private int _clickCount;
         private float _lastReleaseTime;
 
         private System.Action _pressStart;
@@ -50,7 +50,7 @@ namespace Soda {
             _pressStart = start;
             _pressEnd = end;
 
-            _currentClickTime = 0;
+            _clickCount = 0;
             _totalPressTime = 0;
         }
 
@@ -90,7 +90,7 @@ namespace Soda {
                     _pressStart();
                 }
 
-                _currentClickTime++;
+                _clickCount++;
                 WaterAudioSource.Play();
             }
         }
@@ -113,7 +113,7 @@ namespace Soda {
                     // Short presses add up their time. For example, with a 0.7 s press and then a
                     // 0.5 s press, the second release waits 2 − 1.2 = 0.8 s before completing.
                     _totalPressTime += Time.time - _pressStartTime;
-                    if (_currentClickTime >= MAX_CLICK_TIME) {
+                    if (_clickCount >= MAX_CLICK_COUNT) {
                         _canPress = false;
                         // Presses are disabled first so a third press cannot start while the
                         // delayed completion is pending.

@@ -91,14 +91,14 @@ namespace Soda
 		{
 			Vector2 from = pointer - delta - this._rotateCenter;
 			Vector2 to = pointer - this._rotateCenter;
-			float num = Vector2.Angle(from, to);
+			float angle = Vector2.Angle(from, to);
 			if (Vector3.Cross(from, to).z < 0f)
 			{
-				num = -num;
+				angle = -angle;
 			}
 			if (this._onRotating != null)
 			{
-				this._onRotating(num);
+				this._onRotating(angle);
 			}
 		}
 
