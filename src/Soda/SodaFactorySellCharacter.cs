@@ -62,7 +62,7 @@ namespace Soda
         {
             if (_needLookAt)
             {
-                HeadTransform.transform.LookAt(_lookAtTransform); ;
+                HeadTransform.transform.LookAt(_lookAtTransform);
                 // The two extra rotations line the head bone's own axes up with the LookAt
                 // direction; changing the rig's bone orientation means changing these angles.
                 HeadTransform.transform.Rotate(new Vector3(0, 0, -90));
@@ -222,12 +222,12 @@ namespace Soda
         /// </summary>
         public void MovePath(Vector3[] path, float speed = 1, Action endCallback = null)
         {
-            float dis = 0;
+            float pathLength = 0;
             for (int i = 0; i < path.Length - 1; i++)
             {
-                dis += Vector3.Distance(path[i], path[i + 1]);
+                pathLength += Vector3.Distance(path[i], path[i + 1]);
             }
-            float time = dis / speed;
+            float time = pathLength / speed;
 
             CharacterAnimator.PlayMove();
             // Kills any running tween on this transform so that a second MovePath call does not

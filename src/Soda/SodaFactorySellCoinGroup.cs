@@ -11,7 +11,7 @@ namespace Soda
     {
         public List<GameObject> Coins;
 
-        private List<GameObject> _disableCoins = new List<GameObject>();
+        private List<GameObject> _takenCoins = new List<GameObject>();
         void Start()
         {
         }
@@ -26,9 +26,9 @@ namespace Soda
             // its jump tween plays.
             for (int i = 0; i < Coins.Count; i++)
             {
-                if(Coins[i].activeSelf && !_disableCoins.Contains(Coins[i]))
+                if(Coins[i].activeSelf && !_takenCoins.Contains(Coins[i]))
                 {
-                    _disableCoins.Add(Coins[i]);
+                    _takenCoins.Add(Coins[i]);
                     return Coins[i];
                 }
             }

@@ -34,15 +34,15 @@ namespace Soda
         }
 
         /// <summary>
-        /// Shows the first CoinNumber coins in array order; if CoinNumber is larger than the array,
+        /// Shows the first coinNumber coins in array order; if coinNumber is larger than the array,
         /// all coins are shown.
         /// </summary>
-        public void Init(int CoinNumber, Action<GameObject, bool> callback)
+        public void Init(int coinNumber, Action<GameObject, bool> callback)
         {
             _clickCoinCallback = callback;
             for (int i = 0; i < Coins.Length; i++)
             {
-                if (i < CoinNumber)
+                if (i < coinNumber)
                 {
                     Coins[i].SetActive(true);
                 }

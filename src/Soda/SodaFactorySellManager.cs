@@ -77,9 +77,9 @@ namespace Soda
                 index = index % _randomCharacterList.Count;
             }
             Character currentCharacter = _randomCharacterList[index];
-            // Needs one prefab per character type in Characters, or targetCharacter is null.
-            SodaFactorySellCharacter targetCharacter = Array.Find(Characters, (x) => { return x.CharacterType == currentCharacter; });
-            GameObject go = Utility.InstantiateGO(targetCharacter.gameObject, CharacterParent);
+            // Needs one prefab per character type in Characters, or characterPrefab is null.
+            SodaFactorySellCharacter characterPrefab = Array.Find(Characters, (x) => { return x.CharacterType == currentCharacter; });
+            GameObject go = Utility.InstantiateGO(characterPrefab.gameObject, CharacterParent);
             go.transform.position = _enterPath[0];
             _currentCreatedCharacter = go.GetComponent<SodaFactorySellCharacter>();
             _currentCreatedCharacter.Init(CharacterHash);

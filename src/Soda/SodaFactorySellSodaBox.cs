@@ -78,19 +78,19 @@ namespace Soda{
 
 				GameObject item = Utility.InstantiateGO(matchItemPrefab.gameObject, SodaParents[i]);
 
-				SodaFactorySellSodaItem sodaFactorySellSodaItem = item.GetComponent<SodaFactorySellSodaItem>();		
+				SodaFactorySellSodaItem sodaItem = item.GetComponent<SodaFactorySellSodaItem>();		
 
 				// The brand tag and upper tag enums index the texture arrays directly, so both
 				// arrays must follow enum order.
-				sodaFactorySellSodaItem.Init(CommonData.SodaData[i],capPrefab,TagBackgroundTextures[(int)CommonData.SodaData[i].SodaBottleBrandTag],TagTextures[(int)CommonData.SodaData[i].SodaBottleUpperTag]);
+				sodaItem.Init(CommonData.SodaData[i],capPrefab,TagBackgroundTextures[(int)CommonData.SodaData[i].SodaBottleBrandTag],TagTextures[(int)CommonData.SodaData[i].SodaBottleUpperTag]);
 
-				sodaFactorySellSodaItem.OnDragBegin = ItemStartDrag;
+				sodaItem.OnDragBegin = ItemStartDrag;
 
-				sodaFactorySellSodaItem.OnDragEnd = ItemEndDrag;
+				sodaItem.OnDragEnd = ItemEndDrag;
 
-				sodaFactorySellSodaItem.OnGetSodaSuccess = ItemGetCharacter;
+				sodaItem.OnGetSodaSuccess = ItemGetCharacter;
 
-				_createdItem.Add(sodaFactorySellSodaItem);
+				_createdItem.Add(sodaItem);
 
 			}
 		}

@@ -23,7 +23,7 @@ namespace Soda
 		private Material _tagMaterial;
 		private GameObject _cap;
 		private SodaBottleHatType _capType;
-		private SodaBottleBrandTag _tag;
+		private SodaBottleBrandTag _brandTag;
 
 		private List<SodaFruitType> _fruits;
 
@@ -54,7 +54,7 @@ namespace Soda
 			}
 		}
 
-		public void Init(SodaConfigData sodaData, SodaCapObject cap, Texture background, Texture tag)
+		public void Init(SodaConfigData sodaData, SodaCapObject cap, Texture background, Texture tagTexture)
 		{
 			// Materials are picked by substring of their name, so renaming a material in the model
 			// breaks Init.
@@ -68,11 +68,11 @@ namespace Soda
 			_brandMaterial.color = Color.white;
 			_brandMaterial.mainTexture = background;
 			_tagMaterial.color = Color.white;
-			_tagMaterial.mainTexture = tag;
+			_tagMaterial.mainTexture = tagTexture;
 
 			_capType = cap.CapType;
 			_cap = Utility.InstantiateGO(cap.gameObject,CapParent);
-			_tag = sodaData.SodaBottleBrandTag;
+			_brandTag = sodaData.SodaBottleBrandTag;
 
 
 			// Read after the material is configured, because Update multiplies this base value by
@@ -208,7 +208,7 @@ namespace Soda
 				break;
 			}
 
-			switch(_tag)
+			switch(_brandTag)
 			{
 			case SodaBottleBrandTag.标签1:
 			case SodaBottleBrandTag.标签2:
