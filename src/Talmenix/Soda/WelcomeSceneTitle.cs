@@ -18,14 +18,14 @@ namespace Talmenix.Soda
 
         private void Awake()
         {
-            Image spr = GetComponent<Image>();
+            Image image = GetComponent<Image>();
             string lang = Uno.LazyEasyAccess<Uno.BasicEntry>.Ins.GetLanguage();
             // No break: if several entries share the language, the last one wins; with no match
             // the sprite stays as set in the scene.
             foreach (var item in titleDataList)
             {
                 if (item.lang == lang)
-                    spr.sprite = item.sprite;
+                    image.sprite = item.sprite;
             }
         }
     }

@@ -6,7 +6,7 @@ namespace Talmenix.Uno
     public class ScreenDebug : MonoSingleton<ScreenDebug>
     {
         private string _debugString;
-        private int _count;
+        private int _maxMessageCount;
 
         private List<string> _debugList;
 
@@ -33,7 +33,7 @@ namespace Talmenix.Uno
 
         public static void SetMaximumMessageCount(int count)
         {
-            GetIns()._count = count;
+            GetIns()._maxMessageCount = count;
         }
 
         public static void Log(string s)
@@ -63,9 +63,9 @@ namespace Talmenix.Uno
                 {
                     _debugList = new List<string>();
                 }
-                // Trimming before Add with ">" keeps up to _count + 1 lines: _count 5 shows 6, the
-                // default 0 shows only the latest.
-                if (_debugList.Count > _count)
+                // Trimming before Add with ">" keeps up to _maxMessageCount + 1 lines: a maximum of 5
+                // shows 6, the default 0 shows only the latest.
+                if (_debugList.Count > _maxMessageCount)
                 {
                     _debugList.RemoveAt(0);
                 }

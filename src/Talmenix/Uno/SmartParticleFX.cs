@@ -6,26 +6,26 @@ namespace Talmenix.Uno
     {
         public bool AutoHide;
         private bool _isHiding;
-        private ParticleSystem _par;
+        private ParticleSystem _particleSystem;
 
         void Awake()
         {
-            _par = GetComponent<ParticleSystem>();
+            _particleSystem = GetComponent<ParticleSystem>();
         }
 
         public void Play()
         {
             this.gameObject.SetActive(true);
             // Play, Stop and IsAlive all pass true so child systems are included.
-            _par.Play(true);
+            _particleSystem.Play(true);
         }
 
         public void Hide()
         {
             // When nothing is playing, Hide does nothing and no deactivation is queued.
-            if (_par.isPlaying)
+            if (_particleSystem.isPlaying)
             {
-                _par.Stop(true);
+                _particleSystem.Stop(true);
                 _isHiding = true;
             }
         }
@@ -34,7 +34,7 @@ namespace Talmenix.Uno
         {
             // AutoHide deactivates once all particles die even without a Hide call.
             if (_isHiding || AutoHide)
-                if (!_par.IsAlive(true))
+                if (!_particleSystem.IsAlive(true))
                 {
                     _isHiding = false;
                     this.gameObject.SetActive(false);
