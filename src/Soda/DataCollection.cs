@@ -425,10 +425,10 @@ namespace Soda
         /// </summary>
         public static void SendLastLock(string key)
         {
-            int num = 1;
+            int purchaseCount = 1;
             if (!PlayerStorageData.HasPuchaseItem(key))
             { 
-                // On the first unlock the counter is stored as 1 and num keeps its initial 1.
+                // On the first unlock the counter is stored as 1 and purchaseCount keeps its initial 1.
                 if (!PlayerStorageData.HasKey("SodaHasPurchase"))
                 {
                     PlayerStorageData.SetHasPuchaseKey("SodaHasPurchase", 1);
@@ -437,12 +437,12 @@ namespace Soda
                 {
                     // Later unlocks read the stored count and add one, so the third unlock stores
                     // 3.
-                    num = PlayerStorageData.GetKeyValue("SodaHasPurchase") + 1;
-                    PlayerStorageData.SetHasPuchaseKey("SodaHasPurchase", num);
+                    purchaseCount = PlayerStorageData.GetKeyValue("SodaHasPurchase") + 1;
+                    PlayerStorageData.SetHasPuchaseKey("SodaHasPurchase", purchaseCount);
                 }
                 // The event fires only on the call where the count becomes exactly 32, and it
                 // reports how many games have been completed at that moment.
-                if (num == 32)
+                if (purchaseCount == 32)
                 {
                     SendEvent(DataCollectionConfig.全部道具解锁游戏次数, PlayerStorageData.CompleteGameTime.ToString());
                 }

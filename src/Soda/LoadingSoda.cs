@@ -18,11 +18,11 @@ namespace Soda
 		/// </summary>
 		private void LateUpdate()
 		{
-			float num = this.transform.position.x + 0.25f;
-			num *= 2f;
-			num += 0.2f;
-			this.sodaMaterial.SetFloat("_high", Mathf.Lerp(0f, 0.1f, num));
-			this.Cap.transform.localPosition = new Vector3(0f, Mathf.Lerp(1f, 0f, num), 0f);
+			float t = this.transform.position.x + 0.25f;
+			t *= 2f;
+			t += 0.2f;
+			this.sodaMaterial.SetFloat("_high", Mathf.Lerp(0f, 0.1f, t));
+			this.Cap.transform.localPosition = new Vector3(0f, Mathf.Lerp(1f, 0f, t), 0f);
 		}
 
 		public Renderer SodaRenderer;

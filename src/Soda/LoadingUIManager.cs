@@ -12,18 +12,18 @@ namespace Soda
 		private void Awake()
 		{
 			float aspect = Camera.main.aspect;
-			float num = aspect / this._standardAspect;
+			float widthScale = aspect / this._standardAspect;
 			for (int i = 0; i < this.LeftUI.Length; i++)
 			{
 				Vector2 sizeDelta = this.LeftUI[i].rectTransform.sizeDelta;
-				sizeDelta.x *= num;
+				sizeDelta.x *= widthScale;
 				this.LeftUI[i].rectTransform.sizeDelta = sizeDelta;
 			}
 			for (int j = 0; j < this.RightUI.Length; j++)
 			{
-				Vector2 sizeDelta2 = this.RightUI[j].rectTransform.sizeDelta;
-				sizeDelta2.x *= num;
-				this.RightUI[j].rectTransform.sizeDelta = sizeDelta2;
+				Vector2 sizeDelta = this.RightUI[j].rectTransform.sizeDelta;
+				sizeDelta.x *= widthScale;
+				this.RightUI[j].rectTransform.sizeDelta = sizeDelta;
 			}
 		}
 
@@ -40,6 +40,6 @@ namespace Soda
 
 		public Image[] RightUI;
 
-		private float _standardAspect = 1.77777779f;
+		private float _standardAspect = 16f / 9f;
 	}
 }

@@ -184,8 +184,8 @@ namespace Soda
 			{
 				if (type.IsGenericType) {
 					Type definition = type.GetGenericTypeDefinition ();
-					bool stringComparer = typeof(EqualityComparer<string>).IsAssignableFrom (type) && type.Assembly == typeof(object).Assembly;
-					return (definition == typeof(Dictionary<,>) || definition == typeof(KeyValuePair<,>) || definition == typeof(List<>) || stringComparer)
+					bool isStringComparer = typeof(EqualityComparer<string>).IsAssignableFrom (type) && type.Assembly == typeof(object).Assembly;
+					return (definition == typeof(Dictionary<,>) || definition == typeof(KeyValuePair<,>) || definition == typeof(List<>) || isStringComparer)
 						&& Array.TrueForAll (type.GetGenericArguments (), IsSavedType);
 				}
 				return type == typeof(string) || type == typeof(object)
