@@ -146,8 +146,8 @@ namespace Soda
         public void SetFruitMixType (int id)
         {
             // Colour id is squeeze round id: its fruits run from the previous round's end to its own.
-            List<int> _roundEnd = SodaMainManager.Instance.SodaFruitRoundEnd;
-            for (int i = id == 0 ? 0 : _roundEnd [id - 1]; i < _roundEnd [id]; i++)
+            List<int> roundEnd = SodaMainManager.Instance.SodaFruitRoundEnd;
+            for (int i = id == 0 ? 0 : roundEnd [id - 1]; i < roundEnd [id]; i++)
             {
                 TargetObject.SetSodaFruitMix (SodaMainManager.Instance.SodaFruitTypeList [i]);
             }

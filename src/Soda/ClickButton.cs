@@ -11,15 +11,15 @@ namespace Soda
         public int m_buttonId;           //按键ID
         public bool isPointerDown = false;//是否按下
         public SkinnedMeshRenderer m_meshRenderer;  //角色的渲染器
-        private float number;                   //播放动画的遥感数值
+        private float buttonWeight;                   //播放动画的遥感数值
         public int ClickTime;            //点击按钮的次数
         private float waitTime;
-        private float time = 10000.0f;
+        private float pressTime = 10000.0f;
 
 
 
-        private float newHeight;
-        private float target;
+        private float targetLiquidHeight;
+        private float liquidHeight;
         
 
         /// <summary>
@@ -34,10 +34,10 @@ namespace Soda
                 return;
             }
             isPointerDown = true;
-            number = 100.0f;
+            buttonWeight = 100.0f;
             // The press start time replaces the initial 10000, which sits far in the future until
             // the first press.
-            time = Time.time;
+            pressTime = Time.time;
             if (m_clickCallBack != null)
             {
                 m_clickCallBack(m_index);//调用回调 传入序列Index
@@ -48,7 +48,7 @@ namespace Soda
         
         public void OnPointerUp(PointerEventData eventData)
         {
-            number = 0f;
+            buttonWeight = 0f;
             isPointerDown = false;
             if (m_clickUpCallBack!=null)
             {
@@ -63,15 +63,15 @@ namespace Soda
         {
             // Each call raises the liquid target by 7 blend-shape units, tweened linearly over 1
             // second. Three calls reach 21. Nothing caps the value.
-            newHeight += 7f;
-            Tween t = DOTween.To(() => target, x => target = x, newHeight, 1f).SetEase(Ease.Linear);
+            targetLiquidHeight += 7f;
+            DOTween.To(() => liquidHeight, x => liquidHeight = x, targetLiquidHeight, 1f).SetEase(Ease.Linear);
         }
         void Update()
         {
             // The liquid shape sits three indices below the button's own shape on the same
             // renderer, so m_buttonId must be at least 3.
-            m_meshRenderer.SetBlendShapeWeight(m_buttonId-3, target);
-          m_meshRenderer.SetBlendShapeWeight(m_buttonId, number);
+            m_meshRenderer.SetBlendShapeWeight(m_buttonId-3, liquidHeight);
+          m_meshRenderer.SetBlendShapeWeight(m_buttonId, buttonWeight);
         }
     }
 }

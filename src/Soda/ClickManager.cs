@@ -30,10 +30,10 @@ namespace Soda
         public GameObject AllEffect;
 
         private float WaitTime = 0;
-        private Material LeftBluePipeMaterial;
-        private Material LeftRedPipeMaterial;
-        private Material RightBluePipeMaterial;
-        private Material RightRedPipeMaterial;
+        private Material LeftPipeMaterial;
+        private Material RightPipeMaterial;
+        private Material LeftReplaceMaterial;
+        private Material RightReplaceMaterial;
         private bool IsGuideTrigger = false;
 
         private void Start()
@@ -47,17 +47,17 @@ namespace Soda
 
             // The left and right pipes each hold one flow material, picked by name fragment;
             // Array.Find returns null if no name matches, and SetColor below would then throw.
-            LeftBluePipeMaterial = Array.Find(LeftPipe.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("02"));
-            LeftRedPipeMaterial = Array.Find(RightPipe.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("01"));
-            RightBluePipeMaterial = Array.Find(LeftReplace.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("02"));
-            RightRedPipeMaterial = Array.Find(RightReplace.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("01"));
+            LeftPipeMaterial = Array.Find(LeftPipe.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("02"));
+            RightPipeMaterial = Array.Find(RightPipe.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("01"));
+            LeftReplaceMaterial = Array.Find(LeftReplace.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("02"));
+            RightReplaceMaterial = Array.Find(RightReplace.GetComponent<SkinnedMeshRenderer>().materials, x => x.name.Contains("01"));
 
             // Both pipes of a colour get the same liquid colour (index 0 blue, index 2 red) so the
             // swap to the replacement pipe shows no colour jump.
-            LeftBluePipeMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(0));
-            LeftRedPipeMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(2));
-            RightBluePipeMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(0));
-            RightRedPipeMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(2));
+            LeftPipeMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(0));
+            RightPipeMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(2));
+            LeftReplaceMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(0));
+            RightReplaceMaterial.SetColor("_Color", Singleton<BeverageManager>.Instance.GetLiquipColor(2));
         }
 
         public void ShowEffect()
@@ -203,18 +203,18 @@ namespace Soda
             {
                 if (!IsLeftPourOver && TargetNum == 0)
                 {
-                    LeftBluePipeMaterial.DOFloat(0.5f, "_flow", 0.5f).SetEase(Ease.Linear);
+                    LeftPipeMaterial.DOFloat(0.5f, "_flow", 0.5f).SetEase(Ease.Linear);
                     IsLeftPourOver = true;
-                    RightBluePipeMaterial.DOFloat(0.5f, "_flow", 0.5f);
+                    LeftReplaceMaterial.DOFloat(0.5f, "_flow", 0.5f);
                     yield return new WaitForSeconds(0.5f);
                     LeftPipe.SetActive(false);
                     LeftReplace.SetActive(true);
                 }
                 else if (!IsRightPourOver && TargetNum == 2)
                 {
-                    LeftRedPipeMaterial.DOFloat(0.5f, "_flow", 0.5f).SetEase(Ease.Linear);
+                    RightPipeMaterial.DOFloat(0.5f, "_flow", 0.5f).SetEase(Ease.Linear);
                     IsRightPourOver = true;
-                    RightRedPipeMaterial.DOFloat(0.5f, "_flow", 0.5f);
+                    RightReplaceMaterial.DOFloat(0.5f, "_flow", 0.5f);
                     yield return new WaitForSeconds(0.5f);
                     RightPipe.SetActive(false);
                     RightReplace.SetActive(true);
@@ -277,12 +277,12 @@ namespace Soda
                 switch (buttonId)
                 {
                     case 0:
-                        RightBluePipeMaterial.DOFloat(-0.5f, "_flow", 0.25f).SetEase(Ease.Linear);
+                        LeftReplaceMaterial.DOFloat(-0.5f, "_flow", 0.25f).SetEase(Ease.Linear);
                         break;
                     case 1:
                         break;
                     case 2:
-                        RightRedPipeMaterial.DOFloat(-0.5f, "_flow", 0.25f).SetEase(Ease.Linear);
+                        RightReplaceMaterial.DOFloat(-0.5f, "_flow", 0.25f).SetEase(Ease.Linear);
                         break;
                 }
             });
@@ -305,8 +305,7 @@ namespace Soda
         /// </summary>
         private bool IsLiquipOver()
         {
-            bool isTriger = true;
-            return (IsLeftPourOver && IsRightPourOver) == isTriger;
+            return IsLeftPourOver && IsRightPourOver;
         }
     }
 }

@@ -79,11 +79,11 @@ namespace Soda
             // RaycastAll returns hits in no set order; the first one named "Node" decides.
             Ray ray = Camera.main.ScreenPointToRay (eventData.position);
             RaycastHit[] hits = Physics.RaycastAll (ray);
-            foreach (var item in hits)
+            foreach (var hit in hits)
             {
-                if (item.transform.gameObject.name == "Node")
+                if (hit.transform.gameObject.name == "Node")
                 {
-                    if (item.collider.gameObject)
+                    if (hit.collider.gameObject)
                     {
                         //判断瓶子
                         canDrag = false;

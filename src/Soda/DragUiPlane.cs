@@ -16,9 +16,9 @@ namespace Soda
         public UnityEngine.Events.UnityAction<Direction> OnEndDragCallBack;
         bool IsSliderStage;
         Direction MoveDirections;
-        public void SetCallBack(UnityAction<Direction> OnEndDrag)
+        public void SetCallBack(UnityAction<Direction> callBack)
         {
-            OnEndDragCallBack = OnEndDrag;
+            OnEndDragCallBack = callBack;
         }
         public void OnBeginDrag(PointerEventData eventData)
         {

@@ -30,12 +30,12 @@ namespace Soda
         /// </summary>
         public void OnitialColor()
         {
-            Color tempcolor = Color.white;
+            Color canColor = Color.white;
             for (int i = 0; i < 3; i++)
             {
-                tempcolor = Singleton<SodaMainManager>.Instance.ColorList[i];
-                tempcolor.a = 200.0f / 255.0f;
-                MeshColor[i].materials[1].color = tempcolor;
+                canColor = Singleton<SodaMainManager>.Instance.ColorList[i];
+                canColor.a = 200.0f / 255.0f;
+                MeshColor[i].materials[1].color = canColor;
             }
         }
 

@@ -42,14 +42,14 @@ namespace Soda
         /// <summary>
         /// 检测是否在List中存在名字
         /// </summary>
-        /// <param name="m_name"></param>
-        public void CheckIsHasKey(string m_name)
+        /// <param name="elementName"></param>
+        public void CheckIsHasKey(string elementName)
         {
             // Every matching element shows its first child. Its name is then cleared, so a later
             // call with the same name does not match it again.
             for (int i = 0; i < m_uiElement.Count; i++)
             {
-                if (m_uiElement[i].name==m_name)
+                if (m_uiElement[i].name==elementName)
                 {
                     m_uiElement[i].transform.GetChild(0).gameObject.SetActive(true);
                     m_uiElement[i].name = null;

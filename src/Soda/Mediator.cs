@@ -5,7 +5,7 @@ namespace Soda
 {
     public class Mediator : MonoBehaviour
     {
-        float BeginRotateNum;
+        float RotatedAngle;
         private float TargetRotateNum = 360 * 3;
         StageOfHatManage Stage;
 
@@ -80,9 +80,9 @@ namespace Soda
             {
                 delta = Mathf.Clamp(delta, float.NegativeInfinity, 0f);
                 OnRotateStage(delta);
-                float LocalHigh = (BeginRotateNum) / TargetRotateNum * Heigh;
-                RotateObject.transform.position = DefaultPosotion + new Vector3(0, LocalHigh, 0);
-                if (BeginRotateNum >= TargetRotateNum)
+                float heightOffset = RotatedAngle / TargetRotateNum * Heigh;
+                RotateObject.transform.position = DefaultPosotion + new Vector3(0, heightOffset, 0);
+                if (RotatedAngle >= TargetRotateNum)
                 {
                     RotateObject.transform.DORotate(new Vector3(0, 180, 0), 0.1f).SetEase(Ease.Linear);
                 }
@@ -104,22 +104,22 @@ namespace Soda
         private void OnRotateStage(float delalt)
         {
 
-            BeginRotateNum -= delalt;
-            BeginRotateNum = Mathf.Clamp(BeginRotateNum, 0, TargetRotateNum + 1);
+            RotatedAngle -= delalt;
+            RotatedAngle = Mathf.Clamp(RotatedAngle, 0, TargetRotateNum + 1);
         }
 
 
 
         private void OneEndRotate()
         {
-            if (BeginRotateNum > TargetRotateNum * 0.9f && BeginRotateNum < TargetRotateNum)
+            if (RotatedAngle > TargetRotateNum * 0.9f && RotatedAngle < TargetRotateNum)
             {
                 Stage.ShowEffect(false);
                 RotateObject.transform.DOMove(DefaultPosotion + new Vector3(0, -0.0135f, 0), 0.1f, false).SetEase(Ease.Linear);
                 RotateObject.transform.DORotate(new Vector3(0, 180, 0), 0.1f).SetEase(Ease.Linear);
                 RotateObject.enabled = false;
                 RotateObject = null;
-                BeginRotateNum = 0;
+                RotatedAngle = 0;
                 DOVirtual.DelayedCall(0.1f, () =>
                  {
 
@@ -127,12 +127,12 @@ namespace Soda
                  });
 
             }
-            else if (BeginRotateNum >= TargetRotateNum)
+            else if (RotatedAngle >= TargetRotateNum)
             {
                 RotateObject.enabled = false;
                 RotateObject = null;
                
-                BeginRotateNum = 0;
+                RotatedAngle = 0;
                 CompleteCallBack();
                 Stage.ShowEffect(false);
             }

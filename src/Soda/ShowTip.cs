@@ -29,14 +29,14 @@ namespace Soda {
         }
 
         public void ExitGuide (Notifier.Args data) {
-            string str = null;
+            string direction = null;
             if (data != null) {
-                str = data.sender as string;
+                direction = data.sender as string;
             }
-            if (str == "左滑") {
+            if (direction == "左滑") {
                 isHasGuideLeftSlider=true;
                 Singleton<GuideControl>.Instance.SliderLeftGuide.SetActive (true);
-            } else if (str == "右滑") {
+            } else if (direction == "右滑") {
                 isHasGuideRightSlider = true;
                 Singleton<GuideControl>.Instance.SliderRightGuide.SetActive (true);
             }

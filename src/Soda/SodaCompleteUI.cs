@@ -42,9 +42,9 @@ namespace Soda
                 return;
             }
             //此处不用object类型的broacasting 进行判断
-            string i = value.sender as string;
+            string signal = value.sender as string;
             //压榨
-            if (i != "false")
+            if (signal != "false")
             {
                 //若已经激活UI  直接跳出方法
                 if (SodaCompleteUIElement.activeSelf)

@@ -162,12 +162,12 @@ namespace Soda
 
         public void SodaPackStageCallBack ()
         {
-            Camera _3DCamera = SkinCameraControl.GetPackCameraAndHide ();
-            MainCamera.fieldOfView = _3DCamera.fieldOfView;
-            MainCamera.transform.position = _3DCamera.transform.position;
+            Camera packCamera = SkinCameraControl.GetPackCameraAndHide ();
+            MainCamera.fieldOfView = packCamera.fieldOfView;
+            MainCamera.transform.position = packCamera.transform.position;
             // Local angles are copied, so the views match only while neither camera has a rotated
             // parent.
-            MainCamera.transform.localEulerAngles = _3DCamera.transform.localEulerAngles;
+            MainCamera.transform.localEulerAngles = packCamera.transform.localEulerAngles;
             MainCamera.gameObject.SetActive (true);
             SodaFactoryGameManager.Instance.MoveToCheckstand ();
         }

@@ -42,8 +42,8 @@ namespace Soda
             // SodaFruit is indexed by the enum's value, so its order must follow SodaFruitType.
             // Each fruit also goes into SodaFruitTypeList, which BeverageManager reads by squeeze
             // round.
-            GameObject _fruitObj = Utility.InstantiateGO (SodaFruit [(int)type],FruitMixNode.transform);
-            Singleton<SodaSqueezeJuiceStage>.Instance.TargetObject = _fruitObj;
+            GameObject fruit = Utility.InstantiateGO (SodaFruit [(int)type],FruitMixNode.transform);
+            Singleton<SodaSqueezeJuiceStage>.Instance.TargetObject = fruit;
             Singleton<SodaSqueezeJuiceStage>.Instance.FruitType.Add (type);
             SodaMainManager.Instance.SodaFruitTypeList.Add (type);
         }
@@ -53,19 +53,19 @@ namespace Soda
         public void GerneratorBottle (SodaBottleType type, Vector3 position = new Vector3 ())
         {
             // With no prefab of this type Find gives null, and reading its gameObject then throws.
-            SodaProductObject _sodaobj = Array.Find (SodaBottles, x => x.BottleType == type);
-            GameObject _targetObj = Utility.InstantiateGO (_sodaobj.gameObject, ParentNode.transform);
-            Singleton<BeverageManager>.Instance.TargetObject = _targetObj.GetComponent<SodaProductObject> ();
+            SodaProductObject bottlePrefab = Array.Find (SodaBottles, x => x.BottleType == type);
+            GameObject bottle = Utility.InstantiateGO (bottlePrefab.gameObject, ParentNode.transform);
+            Singleton<BeverageManager>.Instance.TargetObject = bottle.GetComponent<SodaProductObject> ();
         }
         /// <summary>
         /// 产生盖子
         /// </summary>
         public void GeneratorBottleHat (SodaBottleHatType type, Vector3 position = new Vector3 ())
 		{
-			SodaCapObject _sodaobj = Array.Find (SodaHatBottles, x => x.CapType == type);
-			GameObject _targetObj = Utility.InstantiateGO (_sodaobj.gameObject, HatParentNode.transform);
-			_targetObj.transform.localScale *= 1.32f;
-			Singleton<StageOfHatManage>.Instance.MediatorAgent.SetTargetCap (_targetObj);
+			SodaCapObject capPrefab = Array.Find (SodaHatBottles, x => x.CapType == type);
+			GameObject cap = Utility.InstantiateGO (capPrefab.gameObject, HatParentNode.transform);
+			cap.transform.localScale *= 1.32f;
+			Singleton<StageOfHatManage>.Instance.MediatorAgent.SetTargetCap (cap);
         }
         /// <summary>
         /// 商标1的产生
@@ -108,10 +108,10 @@ namespace Soda
         /// </summary>
         public void ScaleFruitNode (float scaleFactor)
         {
-            Vector3 _scale = FruitMixNode.transform.localScale; ;
+            Vector3 scale = FruitMixNode.transform.localScale;
             // The target comes from the scale at call time, so factor 2 tweens 0.4 down to 0.2
             // over a quarter second; the factor must not be zero.
-            FruitMixNode.transform.DOScale (_scale / scaleFactor, 0.25f).SetEase (Ease.Linear);
+            FruitMixNode.transform.DOScale (scale / scaleFactor, 0.25f).SetEase (Ease.Linear);
         }
         /// <summary>
         /// 清除果汁节点

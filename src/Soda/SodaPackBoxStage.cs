@@ -38,13 +38,13 @@ namespace Soda
             for (int i = 0; i < origin.transform.childCount; i++)
             {
                 
-                DragBottleInto _dragbottle = origin.transform.GetChild (i).gameObject.AddComponent<DragBottleInto> ();
-                _dragbottle.ScaleObject ();//缩放
-                Destroy (_dragbottle.transform.GetComponent<BoxCollider> ());
-                _dragbottle.enabled = false;
+                DragBottleInto dragBottle = origin.transform.GetChild (i).gameObject.AddComponent<DragBottleInto> ();
+                dragBottle.ScaleObject ();//缩放
+                Destroy (dragBottle.transform.GetComponent<BoxCollider> ());
+                dragBottle.enabled = false;
                 // Index assignment does not grow a List, so DragBottles must already hold at least
                 // as many entries as origin has children.
-                DragBottles [i] = _dragbottle;
+                DragBottles [i] = dragBottle;
                 DragBottles [i].SetID (i);
                 DragBottles [i].IdCallBack = DragOverCallBack;
                 DragBottles [i].enabled = true;

@@ -63,9 +63,9 @@ namespace Soda {
         public void Start () {
             TimeScale = 1f;
             IsFirstCarEnter = true;
-            SqueezeControl.DragBegin = new UnityAction (HideGuide);
-            SqueezeControl.m_callBack = new UnityAction (SqueezeStage);
-            CarManager.CallBack = new UnityAction (BeginInteractive);
+            SqueezeControl.DragBegin = HideGuide;
+            SqueezeControl.m_callBack = SqueezeStage;
+            CarManager.CallBack = BeginInteractive;
             CarManager.CarEnterFruitMixStage ();
             EventSytem = Singleton<SodaMainManager>.Instance.EventSystem;
             JuiceParticle = JuiceEffect.GetComponent<ParticleSystem> ();
@@ -153,8 +153,8 @@ namespace Soda {
             ExitJuiceEffect.SetActive (false);
             ExitJuiceEffect.SetActive (true);
             JuiceEffect.SetActive (true);
-            foreach (var key in ExitJuiceEffect.GetComponentsInChildren<ParticleSystem> ()) {
-                key.startColor = Singleton<SodaMainManager>.Instance.ColorList[CompleteTime];
+            foreach (var particle in ExitJuiceEffect.GetComponentsInChildren<ParticleSystem> ()) {
+                particle.startColor = Singleton<SodaMainManager>.Instance.ColorList[CompleteTime];
             }
             JuiceParticle.startColor = Singleton<SodaMainManager>.Instance.ColorList[CompleteTime];
             SoundPlayManager.PlayEffectSound (SodaEffectSounds.压榨);

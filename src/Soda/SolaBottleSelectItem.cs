@@ -86,9 +86,9 @@ namespace Soda
             this.SliderControlBegin = SliderControlBegin;
             this.SliderControlDrag = SliderControlDrag;
             this.SliderControlEnd = SliderControlEnd;
-            var control = Utility.InstantiateGO(item, BackGroudItem);
+            var spawnedItem = Utility.InstantiateGO(item, BackGroudItem);
 
-            bottle = control.GetComponent<SolaUIBottleSelected>();
+            bottle = spawnedItem.GetComponent<SolaUIBottleSelected>();
             // Takes the first child Image that receives raycasts. CanInteractive toggles only that
             // one image, so turning it off stops this item from getting further pointer events.
             RayCastImage = Array.Find<Image>(GetComponentsInChildren<Image>(), (x) =>
@@ -97,10 +97,10 @@ namespace Soda
             });
             // Every item gets its own money badge from CommonUIPrefabs, and it is handed to the
             // bottle before OnBgeinInitial runs.
-            var gameObject = Utility.InstantiateGO(Singleton<SolaSubManager>.Instance.CommonUIPrefabs, transform);
-            bottle.OnitialMoneyUI(gameObject.GetComponent<MoneyUI>());
+            var moneyBadge = Utility.InstantiateGO(Singleton<SolaSubManager>.Instance.CommonUIPrefabs, transform);
+            bottle.OnitialMoneyUI(moneyBadge.GetComponent<MoneyUI>());
             bottle.OnBgeinInitial();
-            characterTransform = control.GetComponent<RectTransform>();
+            characterTransform = spawnedItem.GetComponent<RectTransform>();
             // Remembered so OnEndDrag can put the item back under its panel after the drag moved
             // it under DragParent.
             ParentNode = transform.parent;
@@ -344,12 +344,12 @@ namespace Soda
         public void SelectBottle(Vector2 screenPos)
         {
             Ray ray = Camera.main.ScreenPointToRay(screenPos);
-            RaycastHit[] hit = Physics.RaycastAll(ray);
+            RaycastHit[] hits = Physics.RaycastAll(ray);
             // Stays at the origin for every Generator call made here.
             Vector3 TargetPosition = Vector3.zero;
-            foreach (var v in hit)
+            foreach (var hit in hits)
             {
-                if (v.collider.name == "Bottle")
+                if (hit.collider.name == "Bottle")
                 {
                     DataCollection.SendCompleteBottleDetail((int)BottleType);
 
@@ -371,7 +371,7 @@ namespace Soda
                     GNotify.GAME.Send("刷新", string.Empty);
                     return;
                 }
-                if (v.collider.name == "PutHat")
+                if (hit.collider.name == "PutHat")
                 {
                     DataCollection.SendBottleHat((int)HatType);
 
@@ -394,7 +394,7 @@ namespace Soda
                     GNotify.GAME.Send("刷新", string.Empty);
                     return;
                 }
-                if (v.collider.name == "StickTag")
+                if (hit.collider.name == "StickTag")
                 {
 
                     Singleton<SodaMainManager>.Instance.SodaManage.GeneratorBottleTag(BrandType, TargetPosition);
@@ -411,7 +411,7 @@ namespace Soda
                     GNotify.GAME.Send("刷新", string.Empty);
                     return;
                 }
-                if (v.collider.name == "StickUpperTag")
+                if (hit.collider.name == "StickUpperTag")
                 {
                     DataCollection.SendTag((int)SodaUpperTagType);
                     Singleton<SodaMainManager>.Instance.SodaManage.GeneratorBottleUpperTag(SodaUpperTagType, TargetPosition);
@@ -430,7 +430,7 @@ namespace Soda
                     GNotify.GAME.Send("刷新", string.Empty);
                     return;
                 }
-                if (v.collider.name == "FruitMix")
+                if (hit.collider.name == "FruitMix")
                 {
                     DataCollection.SendCompleteFruit(FruitType);
 

@@ -80,51 +80,51 @@ namespace Soda
         /// </summary>
         public void GeneratorSliderUiPrefabs(SliderUIType type)
         {
-            GameObject parentNode = null;
-            GameObject parentNode1 = null;
+            GameObject contentNode = null;
+            GameObject secondContentNode = null;
             TargetSliderType = type;
             // This branch calls Generator with no argument and has no first-time flag, unlike the
             // other panels.
             if (type == SliderUIType.贴标签)
             {
                 BottomTagControl.Generator();
-                parentNode = BottomTagControl.GetContent();
-                parentNode1 = BottomTagControl.GetContent1();
-                for (int i = 0; i < parentNode.transform.childCount; i++)
+                contentNode = BottomTagControl.GetContent();
+                secondContentNode = BottomTagControl.GetContent1();
+                for (int i = 0; i < contentNode.transform.childCount; i++)
                 {
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SodaTag[i], ScrollControlBegin, ScrollControlDrag, ScrollControlEnd);
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SodaTag[i], ScrollControlBegin, ScrollControlDrag, ScrollControlEnd);
                     // 762 / Screen.height keeps drag movement in proportion to screen height. At
                     // 762 px the scale is 1.
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
                 // The second content node is filled from index 0 of the same array, so it holds
                 // the same items.
-                for (int i = 0; i < parentNode1.transform.childCount; i++)
+                for (int i = 0; i < secondContentNode.transform.childCount; i++)
                 {
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SodaTag[i],
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SodaTag[i],
                         ScrollControlBegin, ScrollControlDrag,
                         ScrollControlEnd);
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
             }
             else if (type == SliderUIType.上层商标)
             {
                 UpponTagControl.Generator(!isStickUpperSliderScroll);
                 isStickUpperSliderScroll = true;
-                parentNode = UpponTagControl.GetContent();
-                parentNode1 = UpponTagControl.GetContent1();
-                for (int i = 0; i < parentNode.transform.childCount; i++)
+                contentNode = UpponTagControl.GetContent();
+                secondContentNode = UpponTagControl.GetContent1();
+                for (int i = 0; i < contentNode.transform.childCount; i++)
                 {
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>()
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>()
                     .Init(SodaUpperTag[i], ScrollControlBegin, ScrollControlDrag, ScrollControlEnd);
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
-                for (int i = 0; i < parentNode1.transform.childCount; i++)
+                for (int i = 0; i < secondContentNode.transform.childCount; i++)
                 {
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SodaUpperTag[i],
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SodaUpperTag[i],
                         ScrollControlBegin, ScrollControlDrag,
                         ScrollControlEnd);
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
             }
             else if (type == SliderUIType.瓶子)
@@ -134,21 +134,21 @@ namespace Soda
                 SliderControl = BottleControl;
                 SliderControl.Generator(!isBottleSliderScroll);
                 isBottleSliderScroll = true;
-                parentNode = SliderControl.GetContent();
-                parentNode1 = SliderControl.GetContent1();
-                for (int i = 0; i < parentNode.transform.childCount; i++)
+                contentNode = SliderControl.GetContent();
+                secondContentNode = SliderControl.GetContent1();
+                for (int i = 0; i < contentNode.transform.childCount; i++)
                 {
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SolaBottles[i],
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SolaBottles[i],
                         ScrollControlBegin, ScrollControlDrag,
                         ScrollControlEnd);
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
-                for (int i = 0; i < parentNode1.transform.childCount; i++)
+                for (int i = 0; i < secondContentNode.transform.childCount; i++)
                 {
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SolaBottles[i],
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().Init(SolaBottles[i],
                         ScrollControlBegin, ScrollControlDrag,
                         ScrollControlEnd);
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
 
             }
@@ -157,19 +157,19 @@ namespace Soda
                 SliderControl = FruitControl;
                 SliderControl.Generator(!isFruitSliderScroll);
                 isFruitSliderScroll = true;
-                parentNode = SliderControl.GetContent();
-                parentNode1 = SliderControl.GetContent1();
-                for (int i = 0; i < parentNode.transform.childCount; i++)
+                contentNode = SliderControl.GetContent();
+                secondContentNode = SliderControl.GetContent1();
+                for (int i = 0; i < contentNode.transform.childCount; i++)
                 {
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().
                         Init(SodaFruitMix[i], ScrollControlBegin, ScrollControlDrag, ScrollControlEnd);
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
-                for (int i = 0; i < parentNode1.transform.childCount; i++)
+                for (int i = 0; i < secondContentNode.transform.childCount; i++)
                 {
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().
                         Init(SodaFruitMix[i], ScrollControlBegin, ScrollControlDrag, ScrollControlEnd);
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
 
             }
@@ -178,19 +178,19 @@ namespace Soda
                 SliderControl = HatControl;
                 SliderControl.Generator(!isHatSliderScroll);
                 isHatSliderScroll = true;
-                parentNode = SliderControl.GetContent();
-                parentNode1 = SliderControl.GetContent1();
-                for (int i = 0; i < parentNode.transform.childCount; i++)
+                contentNode = SliderControl.GetContent();
+                secondContentNode = SliderControl.GetContent1();
+                for (int i = 0; i < contentNode.transform.childCount; i++)
                 {
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().
                          Init(SodaHats[i], ScrollControlBegin, ScrollControlDrag, ScrollControlEnd);
-                    parentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    contentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
-                for (int i = 0; i < parentNode1.transform.childCount; i++)
+                for (int i = 0; i < secondContentNode.transform.childCount; i++)
                 {
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>()
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>()
                         .Init(SodaHats[i], ScrollControlBegin, ScrollControlDrag, ScrollControlEnd);
-                    parentNode1.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
+                    secondContentNode.transform.GetChild(i).GetComponent<SolaBottleSelectItem>().SetDragScale(762f / Screen.height);
                 }
             }
 

@@ -24,15 +24,15 @@ namespace Soda {
             if (ShowFirstEnterGuide ()) {
                 return;
             }
-            string str = null;
+            string message = null;
             if (data != null) {
-                str = data.sender as string;
+                message = data.sender as string;
             }
-            if (str == "引导成功") {
+            if (message == "引导成功") {
                 isGuide = false;
-            } else if (str == "引导失败") {
+            } else if (message == "引导失败") {
                 isGuide = true;
-            } else if (str == "榨汁") {
+            } else if (message == "榨汁") {
                 Singleton<GuideControl>.Instance.SqueezeGuide.SetActive (false);
             } else {
                 isGuide = false;

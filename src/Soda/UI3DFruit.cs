@@ -27,8 +27,8 @@ namespace Soda
         /// </summary>
         protected override void SetHideState(Notifier.Args value)
         {
-            string text = value.sender as string;
-            if (text == this.SelectedItem.fruitType.ToString())
+            string itemName = value.sender as string;
+            if (itemName == this.SelectedItem.fruitType.ToString())
             {
                 this.IsBeginDetetct = true;
                 this.SelectedItem.ShowIcon(false);
@@ -41,8 +41,8 @@ namespace Soda
         /// </summary>
         public override void SetState(Notifier.Args value)
         {
-            string text = value.sender as string;
-            if (text == this.SelectedItem.fruitType.ToString())
+            string itemName = value.sender as string;
+            if (itemName == this.SelectedItem.fruitType.ToString())
             {
                 this.IsBeginDetetct = true;
             }

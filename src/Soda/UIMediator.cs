@@ -25,8 +25,8 @@ namespace Soda
 
         protected override void SetHideState(Notifier.Args value)
         {
-            string text = value.sender as string;
-            if (text == this.SelectedItem.hatType.ToString())
+            string itemName = value.sender as string;
+            if (itemName == this.SelectedItem.hatType.ToString())
             {
                 this.IsBeginDetetct = true;
                 this.SelectedItem.ShowIcon(false);
@@ -38,8 +38,8 @@ namespace Soda
         /// </summary>
         public override void SetState(Notifier.Args value)
         {
-            string text = value.sender as string;
-            if (text == this.SelectedItem.hatType.ToString())
+            string itemName = value.sender as string;
+            if (itemName == this.SelectedItem.hatType.ToString())
             {
                 this.IsBeginDetetct = true;
             }
